@@ -1,0 +1,3 @@
+public class Enemy2SkeletonManager : EnemySkeletonManager
+{
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public class Hammer
+{
+    public bool isSelect;
+    public int rateUp;
+    public int cost;
+}

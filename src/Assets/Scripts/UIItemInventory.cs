@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class UIItemInventory : MonoBehaviour
+{
+
+    public BaseItem item;
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ItemDrop
+{
+    public int id;
+    public float dropRate;
+}
