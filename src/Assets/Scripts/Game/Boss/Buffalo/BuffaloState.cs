@@ -1,0 +1,10 @@
+public enum BuffaloState
+{
+    Idle,
+    Move,
+    Attack,
+    Death,
+    StartDash,
+    Dashing,
+    Throwing
+}

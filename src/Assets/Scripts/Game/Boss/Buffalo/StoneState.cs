@@ -1,0 +1,6 @@
+public enum StoneState
+{
+    Up,
+    Throw,
+    Grounded
+}

@@ -1,0 +1,11 @@
+public enum HecarimState
+{
+    Idle,
+    Move,
+    Attack,
+    Death,
+    Borning,
+    StartSkill2,
+    EndSkill2,
+    Tired
+}

@@ -1,0 +1,6 @@
+public enum RageState
+{
+    None,
+    Skill,
+    Born
+}

@@ -1,0 +1,6 @@
+public enum GameState
+{
+    Play,
+    Win,
+    Lose
+}

@@ -1,0 +1,5 @@
+public enum MoveState
+{
+    Left,
+    Right
+}

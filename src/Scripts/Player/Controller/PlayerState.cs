@@ -1,0 +1,14 @@
+public enum PlayerState
+{
+    Entrance,
+    Idle,
+    Move,
+    Attack,
+    Dash,
+    Skill,
+    Behit,
+    KnockDown,
+    KnockUp,
+    Death,
+    Binding
+}

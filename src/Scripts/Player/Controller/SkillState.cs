@@ -1,0 +1,6 @@
+public enum SkillState
+{
+    Skill1,
+    Skill2,
+    Skill3
+}

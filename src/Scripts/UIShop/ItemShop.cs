@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ItemShop
+{
+    public GameObject item;
+    public float rate;
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class PackCoin
+{
+    public int priceGem;
+    public int coinRecive;
+}

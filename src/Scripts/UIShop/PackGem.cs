@@ -1,0 +1,5 @@
+[System.Serializable]
+public class PackGem
+{
+    public int gemRecive;
+}

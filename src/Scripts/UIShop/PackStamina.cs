@@ -1,0 +1,6 @@
+[System.Serializable]
+public class PackStamina
+{
+    public int priceGem;
+    public int staminaRecive;
+}
