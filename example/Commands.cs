@@ -1,0 +1,156 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+// The player's input, one typed command a line: what a button, a key, a blank animation clip or time would do.
+public static class Commands
+{
+    const BindingFlags Methods = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+    public static string Run(string line)
+    {
+        string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+            return string.Empty;
+        try
+        {
+            switch (words[0])
+            {
+                case "call":
+                    return Call(words);
+                case "active":
+                    SetActive(words[1], bool.Parse(words[2]));
+                    Engine.Step();
+                    return "ok";
+                case "key":
+                    Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+                    Engine.Step();
+                    return "ok";
+                case "wait":
+                    Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+                    return "ok";
+                case "show":
+                    return Show();
+                case "quit":
+                    Engine.Quit();
+                    return "bye";
+                default:
+                    return "error: unknown command " + words[0] + " (call, active, key, wait, show, quit)";
+            }
+        }
+        catch (Exception e)
+        {
+            if (e is TargetInvocationException && e.InnerException != null)
+                e = e.InnerException;
+            return "error: " + e.GetType().Name + ": " + e.Message;
+        }
+    }
+
+    // call <Component>.<Method> [args]: on the first active component of that type (a game type, else an engine
+    // type); the last string parameter takes the rest of the line. On a field (InputField.text) it sets the field:
+    // what typing does.
+    static string Call(string[] words)
+    {
+        string[] target = words[1].Split('.');
+        Type type = typeof(ItemsManager).Assembly.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes())
+            .FirstOrDefault(t => t.Name == target[0] && typeof(Component).IsAssignableFrom(t))
+            ?? throw new ArgumentException("no component " + target[0]);
+        Component component = Engine.Objects.Where(o => o.activeInHierarchy).Select(o => Peek(o, type)).FirstOrDefault(c => c != null)
+            ?? throw new ArgumentException("no active " + type.Name);
+        string[] args = words.Skip(2).ToArray();
+        MethodInfo method = null;
+        for (Type t = type; t != null && method == null; t = t.BaseType)
+        {
+            MethodInfo[] named = t.GetMethods(Methods).Where(m => m.Name == target[1]).ToArray();
+            method = named.FirstOrDefault(m => m.GetParameters().Length == args.Length)
+                ?? named.FirstOrDefault(m => Takes(m, args.Length));
+        }
+        if (method == null)
+        {
+            FieldInfo field = type.GetField(target[1], BindingFlags.Instance | BindingFlags.Public)
+                ?? throw new ArgumentException(type.Name + " has no method " + target[1] + " for " + args.Length + " args");
+            field.SetValue(component, Parse(string.Join(" ", args), field.FieldType));
+            Engine.Step();
+            return "ok";
+        }
+        ParameterInfo[] parameters = method.GetParameters();
+        object[] values = new object[parameters.Length];
+        for (int i = 0; i < parameters.Length; i++)
+        {
+            string arg = i == parameters.Length - 1 ? string.Join(" ", args.Skip(i)) : args[i];
+            values[i] = Parse(arg, parameters[i].ParameterType);
+        }
+        object result = method.Invoke(component, values);
+        if (result is IEnumerator routine)
+            ((MonoBehaviour)component).StartCoroutine(routine);
+        Engine.Step();
+        return result == null || result is IEnumerator ? "ok" : result.ToString();
+    }
+
+    static bool Takes(MethodInfo m, int count)
+    {
+        ParameterInfo[] p = m.GetParameters();
+        return p.Length > 0 && p.Length <= count + 1 && p[p.Length - 1].ParameterType == typeof(string);
+    }
+
+    // the component of that type if the object holds one (never made on demand)
+    static Component Peek(GameObject go, Type type)
+    {
+        bool onDemand = Engine.CreateOnDemand;
+        Engine.CreateOnDemand = false;
+        try
+        {
+            return (Component)typeof(GameObject).GetMethod("GetComponent", Type.EmptyTypes).MakeGenericMethod(type).Invoke(go, null);
+        }
+        finally
+        {
+            Engine.CreateOnDemand = onDemand;
+        }
+    }
+
+    static object Parse(string arg, Type type)
+    {
+        if (type == typeof(int))
+            return int.Parse(arg, CultureInfo.InvariantCulture);
+        if (type == typeof(float))
+            return float.Parse(arg, CultureInfo.InvariantCulture);
+        if (type == typeof(bool))
+            return bool.Parse(arg);
+        if (type == typeof(string))
+            return arg;
+        throw new ArgumentException("can't type a " + type.Name);
+    }
+
+    // active <GameObject name> true|false: the first of that name, preferring one whose parent is active.
+    static void SetActive(string name, bool active)
+    {
+        List<GameObject> named = Engine.Objects.Where(o => o.name == name).ToList();
+        GameObject go = named.FirstOrDefault(o => o.transform.parent == null || o.transform.parent.gameObject.activeInHierarchy)
+            ?? named.FirstOrDefault() ?? throw new ArgumentException("no object " + name);
+        go.SetActive(active);
+    }
+
+    // The screen: the scene, the open panels (active children of a canvas) and every shown text.
+    static string Show()
+    {
+        List<string> lines = new List<string> { "scene: " + SceneManager.GetActiveScene().name };
+        List<GameObject> shown = Engine.Objects.Where(o => o.activeInHierarchy).ToList();
+        lines.Add("panels: " + string.Join(", ", shown
+            .Where(o => o.transform.parent != null && Peek(o.transform.parent.gameObject, typeof(Canvas)) != null).Select(o => o.name)));
+        foreach (GameObject go in shown)
+        {
+            Text label = (Text)Peek(go, typeof(Text));
+            string text = label == null ? string.Empty : Regex.Replace(label.text, "<[^<>]*>", string.Empty).Replace("\n", " | ").Trim(' ', '|');
+            if (text.Length > 0)
+                lines.Add(go.name + ": " + text);
+        }
+        return string.Join("\n", lines);
+    }
+}
