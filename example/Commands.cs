@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -13,6 +14,9 @@ using UnityEngine.UI;
 public static class Commands
 {
     const BindingFlags Methods = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+    // What only a paid purchase gives: the store hands it on through IAPControl, no button does.
+    static readonly string[] PaidOnly = { "BuyGemSuccessfully", "RewardedBuyAllSlot", "BuySuccesDevil", "BuySuccess" };
 
     public static string Run(string line)
     {
@@ -59,6 +63,8 @@ public static class Commands
     static string Call(string[] words)
     {
         string[] target = words[1].Split('.');
+        if (PaidOnly.Any(p => target[1].StartsWith(p)))
+            throw new ArgumentException(target[1] + " is given only by a paid purchase");
         Type type = typeof(ItemsManager).Assembly.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes())
             .FirstOrDefault(t => t.Name == target[0] && typeof(Component).IsAssignableFrom(t))
             ?? throw new ArgumentException("no component " + target[0]);
@@ -125,6 +131,12 @@ public static class Commands
             return bool.Parse(arg);
         if (type == typeof(string))
             return arg;
+        if (type == typeof(PointerEventData))
+        {
+            // a touch at x,y on the screen (the joystick drag)
+            string[] xy = arg.Split(',');
+            return new PointerEventData { position = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture)) };
+        }
         throw new ArgumentException("can't type a " + type.Name);
     }
 

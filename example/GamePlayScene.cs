@@ -367,6 +367,7 @@ public static class GamePlayScene
         Wire.Fill(control);
         UIPlayerMovement movement = Wire.Add<UIPlayerMovement>("UIPlayerMovement", hud);
         Wire.Go("Joystick", movement.transform);
+        movement.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 300);
         movement.myCanvas = canvas.GetComponent<Canvas>();
         Wire.Add<UIPlayerAttack>("UIPlayerAttack", hud).gameObject.AddComponent<Animator>();
 

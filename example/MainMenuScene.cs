@@ -208,7 +208,7 @@ public static class MainMenuScene
         return hammer;
     }
 
-    // SelectMapPanel (kept for the whole game): the map select with 2 panels of 15 maps, the map info, the maps.
+    // SelectMapPanel (kept for the whole game): the map select with 2 panels of 15 maps and one to come, the map info, the maps.
     static void SelectMap()
     {
         SelectMapPanel panel = Wire.Add<SelectMapPanel>("SelectMapPanel");
@@ -218,9 +218,15 @@ public static class MainMenuScene
         Transform select = Scenes.Panel(panel, "canvasSelect", "SelectMap", pt).transform;
         Scenes.Label(Scenes.Panel(panel, "arrowBack", "ArrowBack", select, true), "<");
         Scenes.Label(Scenes.Panel(panel, "arrowNext", "ArrowNext", select, true), ">");
-        GameObject[] listPanel = new GameObject[2];
+        GameObject[] listPanel = new GameObject[3];
         for (int p = 0; p < 2; p++)
             listPanel[p] = MapPanel(p, select).gameObject;
+        // the third panel: the maps still to come (shown once map 28 is passed)
+        SelectMapManager soon = Wire.Add<SelectMapManager>("MapPanel3", select, false);
+        Wire.Set(soon, "indexPanel", 2);
+        Scenes.Label(Wire.Go("ComingSoon", soon.transform), "COMING SOON");
+        Wire.Fill(soon);
+        listPanel[2] = soon.gameObject;
         Wire.Set(panel, "listPanel", listPanel);
 
         InforMapManager infor = Wire.Add<InforMapManager>("InforMap", pt, false);

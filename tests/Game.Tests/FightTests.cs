@@ -89,14 +89,12 @@ public class FightTests : GameTest
     public void PlayerMovesAttacksDashesUsesSkillsAndTakesDamage()
     {
         Fight(0);
-        Input.SetAxisRaw("Horizontal", 1);
-        Do("wait 1");
+        Do("call UIPlayerMovement.OnPointerDown 100,0", "wait 1");
         Assert.Equal(PlayerState.Move, Player.playerState);
         Assert.InRange(Player.position.x, 4, 6);
         Do("wait 2");
         Assert.Equal(10, Player.position.x);
-        Input.SetAxisRaw("Horizontal", 0);
-        Do("wait 0.1");
+        Do("call UIPlayerMovement.OnPointerUp 0,0", "wait 0.1");
         Assert.Equal(PlayerState.Idle, Player.playerState);
 
         // the combo goes on within timeResetCombo, else starts again
@@ -366,6 +364,7 @@ public class FightTests : GameTest
         Assert.True(Active(Ui, "endMap30"));
         Assert.Equal(3, PlayerProfile.GetMaps().listMaps[29].state);
         Assert.Contains("SelectMap", Do("call UIGamePlayManager.SelectMap", "show"));
+        Assert.Contains("scene: MainMenu", Do("call SelectMapManager.Back", "wait 2", "call MainMenuManager.ClickPlayAdventure", "show"));
         NoExceptions();
     }
 
