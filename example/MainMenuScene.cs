@@ -99,17 +99,9 @@ public static class MainMenuScene
         Scenes.Parts<Transform>(ui, "listUISelectedItem", "Equipped", 4, t);
         Slots(ui, t);
 
-        GameObject detail = Scenes.Panel(ui, "popUpItemInventory", "ItemDetail", t);
-        Transform dt = detail.transform;
-        Scenes.Part<Transform>(ui, "avatar", dt);
-        Scenes.Part<Text>(ui, "itemName", dt);
-        Scenes.Part<Text>(ui, "itemLevel", dt);
-        Scenes.Part<Text>(ui, "itemValueBase", dt);
-        Scenes.Part<Text>(ui, "itemOptions", dt);
+        Transform dt = ItemDetail(ui, t);
         Scenes.Part<Transform>(ui, "arrowCompare", dt);
         Scenes.Part<Text>(ui, "valueCompare", dt);
-        Scenes.Label(Scenes.Part<GameObject>(ui, "buttonLock", dt, false), "LOCKED");
-        Scenes.Part<GameObject>(ui, "buttonUnLock", dt);
 
         GameObject equipped = Scenes.Panel(ui, "popUpItemCharacter", "EquippedDetail", t);
         Transform et = equipped.transform;
@@ -124,6 +116,20 @@ public static class MainMenuScene
         Scenes.Label(Scenes.Panel(ui, "popup_openSlot", "OpenAllSlots", t), "OPEN ALL 60 SLOTS?");
         Wire.Fill(ui);
         return ui;
+    }
+
+    // the chosen item's detail popup, alike in the inventory and the craft panel
+    static Transform ItemDetail(Component ui, Transform parent)
+    {
+        Transform dt = Scenes.Panel(ui, "popUpItemInventory", "ItemDetail", parent).transform;
+        Scenes.Part<Transform>(ui, "avatar", dt);
+        Scenes.Part<Text>(ui, "itemName", dt);
+        Scenes.Part<Text>(ui, "itemLevel", dt);
+        Scenes.Part<Text>(ui, "itemValueBase", dt);
+        Scenes.Part<Text>(ui, "itemOptions", dt);
+        Scenes.Label(Scenes.Part<GameObject>(ui, "buttonLock", dt, false), "LOCKED");
+        Scenes.Part<GameObject>(ui, "buttonUnLock", dt);
+        return dt;
     }
 
     // 60 inventory slots (0 icon, 1 stars, 2 new mark, 3 lock with its open button) and the 5 type tabs
@@ -153,15 +159,7 @@ public static class MainMenuScene
         Scenes.Part<GameObject>(ui, "btnDisSelectPowerUp", t);
         Scenes.Part<GameObject>(ui, "btnDisSelectEvolve", t, false);
 
-        GameObject detail = Scenes.Panel(ui, "popUpItemInventory", "ItemDetail", t);
-        Transform dt = detail.transform;
-        Scenes.Part<Transform>(ui, "avatar", dt);
-        Scenes.Part<Text>(ui, "itemName", dt);
-        Scenes.Part<Text>(ui, "itemLevel", dt);
-        Scenes.Part<Text>(ui, "itemValueBase", dt);
-        Scenes.Part<Text>(ui, "itemOptions", dt);
-        Scenes.Label(Scenes.Part<GameObject>(ui, "buttonLock", dt, false), "LOCKED");
-        Scenes.Part<GameObject>(ui, "buttonUnLock", dt);
+        ItemDetail(ui, t);
         Scenes.Label(Scenes.Panel(ui, "popup_openSlot", "OpenAllSlots", t), "OPEN ALL 60 SLOTS?");
 
         // power up: the item, its exp, 10 material slots (0 icon, 1 stars, 2 effect)
