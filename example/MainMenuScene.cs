@@ -99,36 +99,29 @@ public static class MainMenuScene
         Scenes.Parts<Transform>(ui, "listUISelectedItem", "Equipped", 4, t);
         Slots(ui, t);
 
-        Transform dt = ItemDetail(ui, t);
+        Transform dt = ItemDetail(ui, "popUpItemInventory", "ItemDetail", t, "");
         Scenes.Part<Transform>(ui, "arrowCompare", dt);
         Scenes.Part<Text>(ui, "valueCompare", dt);
 
-        GameObject equipped = Scenes.Panel(ui, "popUpItemCharacter", "EquippedDetail", t);
-        Transform et = equipped.transform;
-        Scenes.Part<Transform>(ui, "avatar2", et);
-        Scenes.Part<Text>(ui, "itemName2", et);
-        Scenes.Part<Text>(ui, "itemLevel2", et);
-        Scenes.Part<Text>(ui, "itemValueBase2", et);
-        Scenes.Part<Text>(ui, "itemOptions2", et);
-        Scenes.Label(Scenes.Part<GameObject>(ui, "buttonLock2", et, false), "LOCKED");
-        Scenes.Part<GameObject>(ui, "buttonUnLock2", et);
+        ItemDetail(ui, "popUpItemCharacter", "EquippedDetail", t, "2");
 
         Scenes.Label(Scenes.Panel(ui, "popup_openSlot", "OpenAllSlots", t), "OPEN ALL 60 SLOTS?");
         Wire.Fill(ui);
         return ui;
     }
 
-    // the chosen item's detail popup, alike in the inventory and the craft panel
-    static Transform ItemDetail(Component ui, Transform parent)
+    // an item's detail popup (the chosen item in the inventory and the craft panel, the equipped one with
+    // fields ending in 2)
+    static Transform ItemDetail(Component ui, string field, string name, Transform parent, string suffix)
     {
-        Transform dt = Scenes.Panel(ui, "popUpItemInventory", "ItemDetail", parent).transform;
-        Scenes.Part<Transform>(ui, "avatar", dt);
-        Scenes.Part<Text>(ui, "itemName", dt);
-        Scenes.Part<Text>(ui, "itemLevel", dt);
-        Scenes.Part<Text>(ui, "itemValueBase", dt);
-        Scenes.Part<Text>(ui, "itemOptions", dt);
-        Scenes.Label(Scenes.Part<GameObject>(ui, "buttonLock", dt, false), "LOCKED");
-        Scenes.Part<GameObject>(ui, "buttonUnLock", dt);
+        Transform dt = Scenes.Panel(ui, field, name, parent).transform;
+        Scenes.Part<Transform>(ui, "avatar" + suffix, dt);
+        Scenes.Part<Text>(ui, "itemName" + suffix, dt);
+        Scenes.Part<Text>(ui, "itemLevel" + suffix, dt);
+        Scenes.Part<Text>(ui, "itemValueBase" + suffix, dt);
+        Scenes.Part<Text>(ui, "itemOptions" + suffix, dt);
+        Scenes.Label(Scenes.Part<GameObject>(ui, "buttonLock" + suffix, dt, false), "LOCKED");
+        Scenes.Part<GameObject>(ui, "buttonUnLock" + suffix, dt);
         return dt;
     }
 
@@ -159,7 +152,7 @@ public static class MainMenuScene
         Scenes.Part<GameObject>(ui, "btnDisSelectPowerUp", t);
         Scenes.Part<GameObject>(ui, "btnDisSelectEvolve", t, false);
 
-        ItemDetail(ui, t);
+        ItemDetail(ui, "popUpItemInventory", "ItemDetail", t, "");
         Scenes.Label(Scenes.Panel(ui, "popup_openSlot", "OpenAllSlots", t), "OPEN ALL 60 SLOTS?");
 
         // power up: the item, its exp, 10 material slots (0 icon, 1 stars, 2 effect)
