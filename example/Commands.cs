@@ -15,9 +15,6 @@ public static class Commands
 {
     const BindingFlags Methods = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-    // What only a paid purchase gives: the store hands it on through IAPControl, no button does.
-    static readonly string[] PaidOnly = { "BuyGemSuccessfully", "RewardedBuyAllSlot", "BuySuccesDevil", "BuySuccess" };
-
     public static string Run(string line)
     {
         string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
@@ -57,20 +54,31 @@ public static class Commands
         }
     }
 
-    // call <Component>.<Method> [args]: on the first active component of that type (a game type, else an engine
-    // type); the last string parameter takes the rest of the line. On a field (InputField.text) it sets the field:
-    // what typing does.
+    // call <Component>.<Method> [args]: what the scenes wire (Listeners), or a pointer or drag event, on the first
+    // active component of that type; the last string parameter takes the rest of the line. `call InputField.text Hero`
+    // types in the shown InputField, `call Slider.value 0.4 [name]` moves the shown Slider (of that name).
     static string Call(string[] words)
     {
         string[] target = words[1].Split('.');
-        if (PaidOnly.Any(p => target[1].StartsWith(p)))
-            throw new ArgumentException(target[1] + " is given only by a paid purchase");
-        Type type = typeof(ItemsManager).Assembly.GetTypes().Concat(typeof(GameObject).Assembly.GetTypes())
-            .FirstOrDefault(t => t.Name == target[0] && typeof(Component).IsAssignableFrom(t))
+        string[] args = words.Skip(2).ToArray();
+        if (words[1] == "InputField.text")
+            Shown<InputField>(null).text = string.Join(" ", args);
+        else if (words[1] == "Slider.value")
+        {
+            Slider slider = Shown<Slider>(args.Length > 1 ? args[1] : null);
+            slider.value = Mathf.Clamp01(float.Parse(args[0], CultureInfo.InvariantCulture));
+            if (Listeners.ValueChanged.TryGetValue(slider, out Action changed))
+                changed();
+        }
+        if (target[0] == "InputField" || target[0] == "Slider")
+        {
+            Engine.Step();
+            return "ok";
+        }
+        Type type = typeof(ItemsManager).Assembly.GetTypes().FirstOrDefault(t => t.Name == target[0] && typeof(Component).IsAssignableFrom(t))
             ?? throw new ArgumentException("no component " + target[0]);
         Component component = Engine.Objects.Where(o => o.activeInHierarchy).Select(o => Peek(o, type)).FirstOrDefault(c => c != null)
             ?? throw new ArgumentException("no active " + type.Name);
-        string[] args = words.Skip(2).ToArray();
         MethodInfo method = null;
         for (Type t = type; t != null && method == null; t = t.BaseType)
         {
@@ -79,13 +87,8 @@ public static class Commands
                 ?? named.FirstOrDefault(m => Takes(m, args.Length));
         }
         if (method == null)
-        {
-            FieldInfo field = type.GetField(target[1], BindingFlags.Instance | BindingFlags.Public)
-                ?? throw new ArgumentException(type.Name + " has no method " + target[1] + " for " + args.Length + " args");
-            field.SetValue(component, Parse(string.Join(" ", args), field.FieldType));
-            Engine.Step();
-            return "ok";
-        }
+            throw new ArgumentException(type.Name + " has no method " + target[1] + " for " + args.Length + " args");
+        Refuse(component, target[1], args);
         ParameterInfo[] parameters = method.GetParameters();
         object[] values = new object[parameters.Length];
         for (int i = 0; i < parameters.Length; i++)
@@ -98,6 +101,49 @@ public static class Commands
             ((MonoBehaviour)component).StartCoroutine(routine);
         Engine.Step();
         return result == null || result is IEnumerator ? "ok" : result.ToString();
+    }
+
+    // Throws unless a button or a clip event of the scenes calls Type.Method (with that int argument, its button
+    // shown), or it is a pointer or drag event of the component.
+    static void Refuse(Component component, string method, string[] args)
+    {
+        string[] handlers = Listeners.Handlers.Values.SelectMany(h => h).ToArray();
+        for (Type t = component.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+        {
+            string name = t.Name + "." + method;
+            string[] handler = handlers.Select(h => h.Split(' ')).FirstOrDefault(h => h[0] == name);
+            if (handler == null)
+                continue;
+            for (int i = 1; i < handler.Length; i++)
+            {
+                string[] range = handler[i].Split('-');
+                int value = int.Parse(args[i - 1], CultureInfo.InvariantCulture);
+                if (value < int.Parse(range[0]) || value > int.Parse(range[1]))
+                    throw new ArgumentException("no button calls " + name + " " + value);
+            }
+            if (Listeners.Buttons.TryGetValue(name, out string buttons) && !ButtonShown(component, buttons, args))
+                throw new ArgumentException("the button of " + name + " is hidden");
+            return;
+        }
+        if (!component.GetType().GetInterfaces().Any(i => i.Namespace == typeof(IDragHandler).Namespace && i.GetMethod(method) != null))
+            throw new ArgumentException(component.GetType().Name + "." + method + " is called by no button, clip or pointer event");
+    }
+
+    static bool ButtonShown(Component component, string buttons, string[] args)
+    {
+        bool shown = buttons.TrimStart('!').Split('|').Any(field =>
+        {
+            object value = Wire.Get<object>(component, field);
+            return (value is GameObject[] list ? list[int.Parse(args[0], CultureInfo.InvariantCulture)] : (GameObject)value).activeInHierarchy;
+        });
+        return shown != buttons.StartsWith("!");
+    }
+
+    // the first shown component of that type (on an object of that name)
+    static T Shown<T>(string name) where T : Component
+    {
+        return Engine.Objects.Where(o => o.activeInHierarchy && (name == null || o.name == name)).Select(o => (T)Peek(o, typeof(T)))
+            .FirstOrDefault(c => c != null) ?? throw new ArgumentException("no shown " + typeof(T).Name + " " + name);
     }
 
     static bool Takes(MethodInfo m, int count)
@@ -140,9 +186,12 @@ public static class Commands
         throw new ArgumentException("can't type a " + type.Name);
     }
 
-    // active <GameObject name> true|false: the first of that name, preferring one whose parent is active.
+    // active <GameObject name> true|false: a hit box or effect that the clips switch (Listeners.Switched), the first of
+    // that name, preferring one whose parent is active.
     static void SetActive(string name, bool active)
     {
+        if (!Listeners.Switched.Contains(name))
+            throw new ArgumentException(name + " is switched by no clip");
         List<GameObject> named = Engine.Objects.Where(o => o.name == name).ToList();
         GameObject go = named.FirstOrDefault(o => o.transform.parent == null || o.transform.parent.gameObject.activeInHierarchy)
             ?? named.FirstOrDefault() ?? throw new ArgumentException("no object " + name);

@@ -172,8 +172,8 @@ public static class MenuShop
         setting.gameObject.AddComponent<Canvas>();
         GameObject settingPanel = Scenes.Panel(setting, "setting", "Setting", setting.transform);
         GameObject ratePanel = Scenes.Panel(setting, "rateGame", "RateGame", setting.transform);
-        Scenes.Part<Slider>(setting, "music", settingPanel.transform);
-        Scenes.Part<Slider>(setting, "sound", settingPanel.transform);
+        Listeners.ValueChanged[Scenes.Part<Slider>(setting, "music", settingPanel.transform)] = setting.SetLoudnessMusic;
+        Listeners.ValueChanged[Scenes.Part<Slider>(setting, "sound", settingPanel.transform)] = setting.SetLoudnessSound;
         Scenes.Parts<Image>(setting, "star", "Star", 5, ratePanel.transform);
         Wire.Set(setting, "sourceMusic", setting.gameObject.AddComponent<AudioSource>());
         Wire.Fill(setting);

@@ -64,6 +64,16 @@ public class FightTests : GameTest
         box.SetActive(false);
     }
 
+    // an enemy's hit on the player, a frame each
+    static void Damaged(params float[] damages)
+    {
+        foreach (float damage in damages)
+        {
+            PlayerManager.instance.DamagedByAttack(damage);
+            Engine.Step();
+        }
+    }
+
     static bool Active(Component c, string field) => Wire.Get<GameObject>(c, field).activeSelf;
 
     static void NoExceptions() => Assert.DoesNotContain(Debug.Logs, l => l != null && l.StartsWith("[exception]"));
@@ -121,14 +131,16 @@ public class FightTests : GameTest
         Assert.Equal((20 + ItemsManager.instance.curSword.damage) * 1.3f, manager.damage, 3);
 
         // damage less armor; the 4th hit in a row knocks down, and a knocked down player takes none
-        Do("call PlayerController.OutAnimToIdle", "call PlayerManager.DamagedByAttack 50");
+        Do("call PlayerController.OutAnimToIdle");
+        Damaged(50);
         Assert.Equal(200 - (50 - manager.armor), manager.curHealth, 3);
         Assert.Equal(PlayerState.Behit, Player.playerState);
-        Do("call PlayerManager.DamagedByAttack 50", "call PlayerManager.DamagedByAttack 50", "call PlayerManager.DamagedByAttack 50");
+        Damaged(50, 50, 50);
         Assert.Equal(PlayerState.KnockDown, Player.playerState);
-        Do("call PlayerManager.DamagedByAttack 1000");
+        Damaged(1000);
         Assert.Equal(200 - 4 * (50 - manager.armor), manager.curHealth, 3);
-        Do("call PlayerController.OutAnimToIdle", "call PlayerManager.DamagedByAttack 1000");
+        Do("call PlayerController.OutAnimToIdle");
+        Damaged(1000);
         Assert.Equal(PlayerState.Death, Player.playerState);
         NoExceptions();
     }
@@ -289,7 +301,7 @@ public class FightTests : GameTest
         Do("call UIGamePlayManager.ReplayMap", "call InforMapManager.Fight", "wait 2");
         Assert.Equal(GameState.Play, Gm.gameState);
         Assert.Equal(80, PlayerProfile.GetStamina());
-        Do("call UIGamePlayManager.GameMenu", "wait 2");
+        Do("call UIGamePlayManager.ShowPausePanel true", "call UIGamePlayManager.PauseToGameMenu", "wait 2");
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         NoExceptions();
     }
@@ -404,7 +416,7 @@ public class FightTests : GameTest
         Fight(0);
         Until(() => Gm.listCurEnemies.Count > 0 && Near(Gm.listCurEnemies[0], 2.5f));
         EnemySkeletonManager enemy = Gm.listCurEnemies[0].GetComponent<EnemySkeletonManager>();
-        Do("call PlayerController.ButtonAttack", "active PlayerAttack true", "active PlayerAttack false");
+        Do("call UIPlayerController.Attack", "active PlayerAttack true", "active PlayerAttack false");
         float expected = 80 - PlayerManager.instance.damage / 100 * GameData.player.dmgAttack[0];
         Assert.Equal(expected, enemy.health, 3);
         EnemySkeletonController controller = enemy.GetComponent<EnemySkeletonController>();

@@ -41,14 +41,15 @@ public class MenuTests : GameTest
         ToMenu();
         Assert.Equal(new[] { "Hero", "LV. 1", "0", "100/100" }, new[] { "txtName", "txtLevel", "txtGem", "txtStamina" }.Select(f => Text(menu, f)));
         PlayerProfile.AddCoin(1234567);
-        Do("call MainMenuManager.SetUICoin");
+        menu.SetUICoin();
         Assert.Equal("1.234.567", Text(menu, "txtCoin"));
 
         GameObject[] redDots = Wire.Get<GameObject[]>(menu, "listRedDotButton");
         Assert.False(redDots[0].activeSelf || redDots[1].activeSelf);
         ItemsManager.instance.AddSword(Prefab("Sword", 1, 0));
         PlayerStats.playerData.level = 2;
-        Do("call MainMenuManager.ShowRedDotInventory", "call MainMenuManager.ShowRedDotSkill");
+        menu.ShowRedDotInventory();
+        menu.ShowRedDotSkill();
         Assert.True(redDots[0].activeSelf && redDots[1].activeSelf);
 
         foreach (string panel in new[] { "ClickUISkill:uiSkill", "ClickUIInventory:uiInventory", "ClickUICraft:uiCraft", "ButtonSpin:uiSpin" })
@@ -62,7 +63,7 @@ public class MenuTests : GameTest
         Do("key Escape");
         Assert.True(Go(menu, "uiConfirmExit").activeSelf);
 
-        Do("call MainMenuManager.Notifi HELLO see you soon");
+        menu.Notifi("HELLO", "see you soon");
         Assert.Equal("see you soon", Go(menu, "popupNoti").transform.GetChild(1).GetComponent<Text>().text);
         Do("call MainMenuManager.CloseNoti", "call MainMenuManager.CommingSoon");
         Assert.False(Go(menu, "popupNoti").activeSelf);

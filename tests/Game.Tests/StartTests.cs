@@ -93,7 +93,8 @@ public class StartTests : GameTest
     public void LoadingScreenFollowsTimeAndPopUpsShow()
     {
         LoadingScene loading = LoadingScene.instance;
-        Do("call LoadingScene.LoadMainMenu", "wait 0.05");
+        loading.LoadMainMenu();
+        Do("wait 0.05");
         Assert.Equal(0f, loading.progressBar.fillAmount);
         Do("wait 0.1");
         Assert.Equal(0.1f, loading.progressBar.fillAmount);
@@ -106,6 +107,7 @@ public class StartTests : GameTest
         Assert.Equal("MainMenu", Scene);
         Assert.Equal(1f, loading.progressBar.fillAmount);
 
-        Assert.Contains("txtComingSoon: NOT YET", Do("call LoadingScene.PopUp not yet", "show"));
+        loading.PopUp("not yet");
+        Assert.Contains("txtComingSoon: NOT YET", Do("show"));
     }
 }
