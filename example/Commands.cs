@@ -34,8 +34,19 @@ public static class Commands
                     Engine.Step();
                     return "ok";
                 case "key":
-                    Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
-                    Engine.Step();
+                    KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1]);
+                    if (words.Length < 3)
+                    {
+                        Input.PressKey(key);
+                        Engine.Step();
+                    }
+                    else
+                    {
+                        // held for that much time, as `wait` runs it
+                        Input.HoldKey(key);
+                        Engine.Run(float.Parse(words[2], CultureInfo.InvariantCulture));
+                        Input.ReleaseKey(key);
+                    }
                     return "ok";
                 case "wait":
                     Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
@@ -149,7 +160,7 @@ public static class Commands
         go.SetActive(active);
     }
 
-    // The screen: the scene, the open panels (active children of a canvas) and every shown text.
+    // The screen: the scene, the open panels (active children of a canvas), every shown text and slider.
     static string Show()
     {
         List<string> lines = new List<string> { "scene: " + SceneManager.GetActiveScene().name };
@@ -162,6 +173,9 @@ public static class Commands
             string text = label == null ? string.Empty : Regex.Replace(label.text, "<[^<>]*>", string.Empty).Replace("\n", " | ").Trim(' ', '|');
             if (text.Length > 0)
                 lines.Add(go.name + ": " + text);
+            Slider slider = (Slider)Peek(go, typeof(Slider));
+            if (slider != null)
+                lines.Add(go.name + ": " + slider.value.ToString(CultureInfo.InvariantCulture));
         }
         return string.Join("\n", lines);
     }

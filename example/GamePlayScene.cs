@@ -351,9 +351,14 @@ public static class GamePlayScene
         hud.gameObject.AddComponent<Canvas>();
         UIProgressWave progress = Wire.Add<UIProgressWave>("UIProgressMapBar", hud);
         Wire.Set(ui, "UIProgressMapBar", progress.gameObject);
+        // the bar of n waves: a mark a wave, 200 apart in all, that the marker (at x 0) moves on to
         GameObject[] bars = new GameObject[8];
         for (int i = 0; i < bars.Length; i++)
+        {
             bars[i] = Wire.Go("Waves" + (i + 2), progress.transform, false);
+            for (int m = 0; m <= i + 1; m++)
+                Wire.Go("Mark" + (m + 1), bars[i].transform).transform.localPosition = new Vector3(200f * m / (i + 1), 0, 0);
+        }
         Wire.Set(progress, "listUIProgess", bars);
         Wire.Set(progress, "speed", 100f);
         Wire.Fill(progress);

@@ -14,8 +14,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        // what the game asked for: the last page opened and whether it quit
-        public static string lastUrl;
+        // what the game asked for: whether it quit (a page opened is written to the log)
         public static bool quitRequested;
 
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -35,7 +34,7 @@ namespace UnityEngine
 
         public static void OpenURL(string url)
         {
-            lastUrl = url;
+            Debug.Log("OpenURL " + url);
         }
 
         public static void Quit()
@@ -45,7 +44,6 @@ namespace UnityEngine
 
         internal static void Clear()
         {
-            lastUrl = null;
             quitRequested = false;
             internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         }

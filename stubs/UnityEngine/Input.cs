@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: Input, read from keys and pointer state that the start or a test sets for a frame.
+// Stand-in for the Unity engine: Input, read from keys and pointer state that the start or a test sets for a frame,
+// or holds for a time (the Horizontal axis follows the held arrows and A, D).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,18 +7,22 @@ namespace UnityEngine
     public enum KeyCode
     {
         Escape = 27,
+        A = 97,
         C = 99,
+        D = 100,
         E = 101,
         Q = 113,
         R = 114,
-        W = 119
+        W = 119,
+        RightArrow = 275,
+        LeftArrow = 276
     }
 
     public static class Input
     {
         static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         static bool mouseUpPending;
         static bool mouseUp;
         static Vector3 mouse;
@@ -36,15 +41,21 @@ namespace UnityEngine
             mouseUpPending |= upThisFrame;
         }
 
-        // held until changed
-        public static void SetAxisRaw(string axis, float value)
+        // GetKey is true until released, GetKeyDown during the next frame only
+        public static void HoldKey(KeyCode key)
         {
-            axes[axis] = value;
+            pressed.Add(key);
+            held.Add(key);
+        }
+
+        public static void ReleaseKey(KeyCode key)
+        {
+            held.Remove(key);
         }
 
         public static bool GetKey(KeyCode key)
         {
-            return down.Contains(key);
+            return down.Contains(key) || held.Contains(key);
         }
 
         public static bool GetKeyDown(KeyCode key)
@@ -52,9 +63,12 @@ namespace UnityEngine
             return down.Contains(key);
         }
 
+        // Horizontal: -1 while left (or A) is held, +1 while right (or D) is held
         public static float GetAxisRaw(string axisName)
         {
-            return axes.TryGetValue(axisName, out float v) ? v : 0f;
+            if (axisName != "Horizontal")
+                return 0f;
+            return (GetKey(KeyCode.RightArrow) || GetKey(KeyCode.D) ? 1f : 0f) - (GetKey(KeyCode.LeftArrow) || GetKey(KeyCode.A) ? 1f : 0f);
         }
 
         public static bool GetMouseButtonUp(int button)
@@ -80,7 +94,7 @@ namespace UnityEngine
         {
             pressed.Clear();
             down.Clear();
-            axes.Clear();
+            held.Clear();
             mouseUpPending = mouseUp = false;
             mouse = Vector3.zero;
         }

@@ -96,6 +96,13 @@ public class FightTests : GameTest
         Assert.Equal(10, Player.position.x);
         Do("call UIPlayerMovement.OnPointerUp 0,0", "wait 0.1");
         Assert.Equal(PlayerState.Idle, Player.playerState);
+        // the arrow keys held walk left and right
+        Do("key LeftArrow 1");
+        Assert.Equal(PlayerState.Move, Player.playerState);
+        Assert.InRange(Player.position.x, 4, 6);
+        Do("key RightArrow 0.5", "wait 0.1");
+        Assert.Equal(PlayerState.Idle, Player.playerState);
+        Assert.InRange(Player.position.x, 6, 8);
 
         // the combo goes on within timeResetCombo, else starts again
         Do("key C", "call PlayerController.OutAnimToIdle", "key C");
@@ -424,6 +431,8 @@ public class FightTests : GameTest
     public void BuffaloDashesThrowsStonesAndItsDeathWins()
     {
         Fight(1);
+        Transform marker = Wire.Get<Transform>(UIProgressWave.instance, "progressWave");
+        Assert.Equal(0, marker.localPosition.x);
         ClearWave();
         Assert.True(Active(Ui, "UIWarning"));
         Until(() => Gm.listCurEnemies.Count > 0);
@@ -431,6 +440,8 @@ public class FightTests : GameTest
         PlayerManager manager = PlayerManager.instance;
         Do("wait 3.1");
         Assert.True(Active(Ui, "UIBossHeathBar"));
+        // the wave bar's marker has moved on to the second wave's mark
+        Assert.Equal(200, marker.localPosition.x);
 
         // its skills take turns: dash, then stones
         Until(() => Reach(boss, BuffaloState.Dashing), 20);

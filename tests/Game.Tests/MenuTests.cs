@@ -250,6 +250,8 @@ public class MenuTests : GameTest
         InforMapManager infor = Find<InforMapManager>();
         Assert.Equal(MapDetail.instance.mapName, Text(infor, "mapName"));
         Assert.True(Wire.Get<Transform>(infor, "goldStar").GetChild(1).gameObject.activeSelf);
+        // map 1's one enemy and four drops
+        Assert.Equal(new[] { 1, 4 }, new[] { "listImgEnemies", "listImgItems" }.Select(f => Wire.Get<Image[]>(infor, f).Count(i => i.gameObject.activeSelf)));
         Do("call InforMapManager.CanCel");
         Assert.False(infor.gameObject.activeSelf);
 
