@@ -9,7 +9,7 @@ public static class GamePlayScene
 {
     // the enemy prefabs by type (MapDetail.listEnemies and ToolManager.enemies take them)
     public static GameObject skeleton1, skeleton2, skeleton3, skeleton4, skeleton5, skeleton6, bat, spiderM, spiderC,
-        maokaiM, maokaiC, skeletonBoss, hecarim, buffalo;
+        maokaiM, maokaiC, hecarim, buffalo;
 
     static GameObject[] enemies, coins;
     static GameObject soul, ghost, hitSlash, floatingText, floatingTextCrit, magic, fire, arrow, silk, stone;
@@ -90,9 +90,6 @@ public static class GamePlayScene
         Link(maokaiM, "maokaiChild", maokaiC, "throwPos", Wire.Go("MaokaiMThrowPos", maokaiM.transform).transform);
         maokaiM.transform.GetChild(1).localPosition = new Vector3(0, 2, 0);
 
-        // the skeleton boss: a big heavy-hitting skeleton with its own data
-        skeletonBoss = Melee<Enemy3SkeletonController, Enemy3SkeletonManager, Enemy3SkeletonAttack>("SkeletonBoss", Data(500, 20, 2.5f, 5, 2.5f, 150, 100), 2, 3);
-
         BossHecarim hecarimData = new BossHecarim
         {
             health = 600, armor = 5, dmgBase = 20, moveSpeed = 3, attackRange = 2.5f, minTimeAttackPending = 1, maxTimeAttackPending = 2,
@@ -125,7 +122,7 @@ public static class GamePlayScene
         Wire.Set(skill, "parent", buffalo.transform);
         Link(buffalo, "stone", stone, "skillHitBox", skill.gameObject);
 
-        enemies = new[] { skeleton1, skeleton2, skeleton3, skeleton4, skeleton5, skeleton6, bat, spiderM, spiderC, maokaiM, maokaiC, skeletonBoss, hecarim, buffalo };
+        enemies = new[] { skeleton1, skeleton2, skeleton3, skeleton4, skeleton5, skeleton6, bat, spiderM, spiderC, maokaiM, maokaiC, hecarim, buffalo };
         foreach (GameObject enemy in enemies)
             Wire.Fill(enemy.GetComponent<PoolObject>());
     }

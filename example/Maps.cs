@@ -4,7 +4,7 @@ using UnityEngine;
 // The 30 maps of SelectMapPanel.listInforMap (inactive; InforMapManager picks one as GamePlayManager.curMap): each a
 // MapDetail (name, missions, drops, enemies) and a WaveManager. Five designs that together use every enemy and
 // boss, taking turns and growing stronger every five maps: plain skeletons (map 1), the Buffalo (map 2), Hecarim
-// (map 3), the skeleton boss (map 4), spiders and Maokai trees (map 5).
+// (map 3), mage and archer with the Buffalo (map 4), spiders and Maokai trees (map 5).
 public static class Maps
 {
     // MapDetail.listMission: the text of mission id i is name1 + " " + value + name2 (id 1 has no value)
@@ -68,8 +68,8 @@ public static class Maps
                 Wave(waves, 1, Mini(3, 1, 1, scale));
                 Missions3(detail, 2, 4, 10);
                 break;
-            case 3:     // mage and archer, then the skeleton boss
-                Enemies(detail, true, GamePlayScene.skeleton5, GamePlayScene.skeleton6, GamePlayScene.skeletonBoss);
+            case 3:     // mage and archer, then the Buffalo
+                Enemies(detail, true, GamePlayScene.skeleton5, GamePlayScene.skeleton6, GamePlayScene.buffalo);
                 Wave(waves, 0, Mini(0, 1, 0.5f, scale), Mini(1, 1, 1, scale));
                 Wave(waves, 1, Mini(2, 1, 1, scale));
                 Missions3(detail, 2, 5, 10);

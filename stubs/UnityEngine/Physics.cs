@@ -4,7 +4,8 @@
 // trigger, else OnCollisionEnter(collision), to the components of both GameObjects (colliders on one Rigidbody,
 // on their objects or a parent, never meet; no Rigidbody is required otherwise). There is no collision
 // response; instead y = 0 is the floor that stops a body with gravity from falling (the scenes put the ground
-// there), so that knocked-up enemies and dropped items land.
+// there), so that knocked-up enemies and dropped items land; a body resting on it has ground friction (its x speed
+// falls towards 0 by 0.6 g a second), so that a body nothing pushes stops, as in Unity.
 using System;
 using System.Collections.Generic;
 
@@ -54,6 +55,7 @@ namespace UnityEngine
     internal static class Physics
     {
         const float Gravity = -9.81f;
+        const float Friction = 0.6f * 9.81f;
 
         internal static readonly List<Collider> colliders = new List<Collider>();
         internal static readonly List<Rigidbody> bodies = new List<Rigidbody>();
@@ -77,6 +79,8 @@ namespace UnityEngine
             {
                 if (!Active(rb))
                     continue;
+                if (rb.useGravity && rb.position.y <= 0f && rb.velocity.y <= 0f)
+                    rb.velocity.x = Mathf.MoveTowards(rb.velocity.x, 0f, Friction * dt);
                 if (rb.useGravity)
                     rb.velocity.y += Gravity * dt;
                 Vector3 p = rb.position + rb.velocity * dt;

@@ -64,6 +64,10 @@ public class FightTests : GameTest
         box.SetActive(false);
     }
 
+    static bool Attacks(GameObject e) => e.GetComponent<EnemySkeletonController>()?.enemyState == EnemyState.Attack
+        || e.GetComponent<MaokaiCController>()?.enemyState == EnemyState.Death     // it explodes at the player
+        || e.GetComponent<BossHecarimController>()?.bossState == HecarimState.Attack || e.GetComponent<BossBuffaloController>()?.bossState == BuffaloState.Attack;
+
     static bool Active(Component c, string field) => Wire.Get<GameObject>(c, field).activeSelf;
 
     static void NoExceptions() => Assert.DoesNotContain(Debug.Logs, l => l != null && l.StartsWith("[exception]"));
@@ -138,7 +142,11 @@ public class FightTests : GameTest
     {
         Fight(0);
         Until(() => Gm.listCurEnemies.Count > 0 && Near(Gm.listCurEnemies[0], 1.5f));
-        Assert.Equal(EnemyState.Attack, Gm.listCurEnemies[0].GetComponent<EnemySkeletonController>().enemyState);
+        EnemySkeletonController first = Gm.listCurEnemies[0].GetComponent<EnemySkeletonController>();
+        Assert.Equal(EnemyState.Attack, first.enemyState);
+        // its attack clip plays on the spot: the ground's friction stops it beside the player
+        Do("wait 1");
+        Assert.True(Near(first.gameObject, 1.5f));
         Do("active Skeleton1Attack true", "active Skeleton1Attack false", "call EnemySkeletonController.OutAttack");
         Assert.Equal(200 - (10 - PlayerManager.instance.armor), PlayerManager.instance.curHealth, 3);
         Assert.Equal(PlayerState.Behit, Player.playerState);
@@ -217,18 +225,6 @@ public class FightTests : GameTest
         Assert.True(Active(boss.GetComponent<BossHecarimManager>(), "rageEffect"));
         Until(() => { Skill3(); return Gm.gameState == GameState.Win; });
         Assert.Equal(HecarimState.Death, boss.bossState);
-        NoExceptions();
-    }
-
-    [Fact]
-    public void SkeletonBossEndsItsMap()
-    {
-        Fight(3);
-        ClearWave();
-        Until(() => Gm.listCurEnemies.Any(e => e.name.StartsWith("SkeletonBoss")));
-        Assert.True(Active(Ui, "UIWarning"));
-        ClearWave();
-        Assert.Equal(GameState.Win, Gm.gameState);
         NoExceptions();
     }
 
@@ -325,14 +321,28 @@ public class FightTests : GameTest
         NoExceptions();
     }
 
+    // every type on map 1: it walks up and attacks; shots, children and the Buffalo's stones come from the pools
     [Fact]
-    public void ToolManagerSpawnsAnEnemyAndReplays()
+    public void ToolManagerSpawnsEveryEnemyThatFightsAndReplays()
     {
         Fight(0);
-        Do("call ToolManager.InitEnemy 2");
-        GameObject spawned = Engine.Objects.Last(o => o.name == "Skeleton3(Clone)");
-        Assert.True(spawned.activeSelf);
-        Assert.InRange(spawned.transform.position.x, -10, 10);
+        GameObject[] types = Find<ToolManager>().enemies;
+        GameObject[] spawned = new GameObject[types.Length];
+        for (int n = 0; n < types.Length; n++)
+        {
+            Do("call ToolManager.InitEnemy " + n);
+            spawned[n] = Engine.Objects.Last(o => o.name == types[n].name + "(Clone)");
+            Assert.InRange(spawned[n].transform.position.x, -10, 10);
+        }
+        Do("call BossHecarimController.StartBornHecarimChild", "call BossHecarimController.OutBorn");
+        Until(() => spawned.All(Attacks));
+        Do("call Enemy5SkeletonController.StartAttack", "call Enemy6SkeletonController.StartAttack", "call SpiderMController.ShotSilk",
+            "call SpiderMController.StartBorningSpiderChild", "call MaokaiMController.StartThrowingMaokaiChild", "wait 1");
+        BossBuffaloController buffalo = spawned.Select(e => e.GetComponent<BossBuffaloController>()).Single(b => b != null);
+        Until(() => Reach(buffalo, BuffaloState.Throwing), 20);
+        Until(() => Engine.Objects.Any(o => o.activeSelf && o.GetComponent<BossBuffaloStone>() != null), 1);
+        NoExceptions();
+
         GamePlayManager first = Gm;
         Do("call ToolManager.Replay", "wait 0.1");
         Assert.NotSame(first, Gm);
@@ -461,6 +471,7 @@ public class FightTests : GameTest
             Skill3();
         }
         Assert.True(boss.isRage);
+        Assert.InRange(Wire.Get<Image>(Ui, "bossHealthBar").fillAmount, 0.01f, 0.5f);
         Assert.True(Active(manager, "rageEffect"));
         Assert.Equal(4, Wire.Get<float>(boss, "curMoveSpeed"));
 

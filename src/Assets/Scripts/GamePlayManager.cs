@@ -79,28 +79,17 @@ public class GamePlayManager : MonoBehaviour
         // ReuseNotActive grows a pool when all its objects are in use
         for (int i = 0; i < mapDetail.listEnemies.Count; i++)
         {
-            GameObject enemy = mapDetail.listEnemies[i];
-            PoolManager.instance.CreatePool(enemy, 1);
-
-            if (enemy.GetComponent<Enemy5SkeletonController>() != null)
-            {
-                PoolManager.instance.CreatePoolAttackEnemy5(5);
-                PoolManager.instance.CreatePoolSkillEnemy5(5);
-            }
-            if (enemy.GetComponent<Enemy6SkeletonController>() != null)
-            {
-                PoolManager.instance.CreatePoolArrow(5);
-            }
-            if (enemy.GetComponent<SpiderMController>() != null)
-            {
-                PoolManager.instance.CreatePoolSpiderSilk(5);
-                PoolManager.instance.CreatePoolSpiderChild(10);
-            }
-            if (enemy.GetComponent<MaokaiMController>() != null)
-            {
-                PoolManager.instance.CreatePoolMaokaiChild(10);
-            }
+            PoolManager.instance.CreatePool(mapDetail.listEnemies[i], 1);
         }
+
+        // every enemy's shots and children, on every map: an enemy of any type may come (ToolManager.InitEnemy)
+        PoolManager.instance.CreatePoolAttackEnemy5(5);
+        PoolManager.instance.CreatePoolSkillEnemy5(5);
+        PoolManager.instance.CreatePoolArrow(5);
+        PoolManager.instance.CreatePoolSpiderSilk(5);
+        PoolManager.instance.CreatePoolSpiderChild(10);
+        PoolManager.instance.CreatePoolMaokaiChild(10);
+        PoolManager.instance.CreatePoolBossStone(3);
     }
 
     IEnumerator StartFirstWave()

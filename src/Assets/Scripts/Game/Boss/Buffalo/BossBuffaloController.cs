@@ -5,7 +5,7 @@ public class BossBuffaloController : PoolObject
 {
     //DATA
     public BossBuffalo data;
-    [SerializeField] private GameObject stone;          //stone prefab, pooled by PoolManager
+    [SerializeField] private GameObject stone;          //stone prefab, PoolManager's bossStone
     [SerializeField] private GameObject skillHitBox;    //child with BossBuffaloSkill, active while dashing
     public BuffaloState bossState;
     private float scaleSpeed;
@@ -49,7 +49,6 @@ public class BossBuffaloController : PoolObject
     private void Start()
     {
         player = PlayerController.instance;
-        PoolManager.instance.CreatePool(stone, 3);
     }
 
     private void OnEnable()
