@@ -191,21 +191,21 @@ public static class GamePlayScene
         return go;
     }
 
-    static GameObject Enemy<TController, TManager>(string name, EnemySkeleton data, float width = 1, float height = 2)
+    static GameObject Enemy<TController, TManager>(string name, EnemySkeleton data)
         where TController : Component where TManager : Component
     {
-        GameObject go = Body(name, width, height);
+        GameObject go = Body(name, 1, 2);
         Wire.Set(go.AddComponent<TController>(), "data", data);
         go.AddComponent<TManager>();
         return go;
     }
 
     // a melee enemy: its attack hit box is child 0, named <name>Attack
-    static GameObject Melee<TController, TManager, TAttack>(string name, EnemySkeleton data, float width = 1, float height = 2)
+    static GameObject Melee<TController, TManager, TAttack>(string name, EnemySkeleton data)
         where TController : Component where TManager : Component where TAttack : Component
     {
-        GameObject go = Enemy<TController, TManager>(name, data, width, height);
-        Hit<TAttack>(name + "Attack", go.transform, new Vector3(data.attackRange * 2 + width, height, 1));
+        GameObject go = Enemy<TController, TManager>(name, data);
+        Hit<TAttack>(name + "Attack", go.transform, new Vector3(data.attackRange * 2 + 1, 2, 1));
         return go;
     }
 

@@ -71,6 +71,7 @@ public static class Listeners
             // the player's clip events
             "PlayerController.OutAnimToIdle", "PlayerController.IncCurAttack", "PlayerController.MoveFowardAttack",
             "PlayerController.IncCurSkill1", "PlayerController.CannotGhostSkill2", "PlayerController.CanGhostSkill2",
+            "PlayerController.StartCountDownSkill3", "PlayerController.PlaySkill3", "PlayerController.StateEndSkill3",
             "PlayerController.EndSkill3", "PlayerController.SetStateKnockUp", "PlayerController.CameraShakeOnce",
             "PlayerController.AudioPlayMove", "PlayerController.AudioPlayAttack", "PlayerController.AudioPlayStartSkill1",
             "PlayerController.AudioPlaySkill1", "PlayerController.AudioPlaySkill2", "PlayerController.AudioStartSkill3",
