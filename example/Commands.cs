@@ -72,17 +72,17 @@ public static class Commands
     {
         string[] target = words[1].Split('.');
         string[] args = words.Skip(2).ToArray();
-        if (words[1] == "InputField.text")
-            Shown<InputField>(null).text = string.Join(" ", args);
-        else if (words[1] == "Slider.value")
+        if (words[1] == "InputField.text" || words[1] == "Slider.value")
         {
-            Slider slider = Shown<Slider>(args.Length > 1 ? args[1] : null);
-            slider.value = Mathf.Clamp01(float.Parse(args[0], CultureInfo.InvariantCulture));
-            if (Listeners.ValueChanged.TryGetValue(slider, out Action changed))
-                changed();
-        }
-        if (target[0] == "InputField" || target[0] == "Slider")
-        {
+            if (target[0] == "InputField")
+                Shown<InputField>(null).text = string.Join(" ", args);
+            else
+            {
+                Slider slider = Shown<Slider>(args.Length > 1 ? args[1] : null);
+                slider.value = Mathf.Clamp01(float.Parse(args[0], CultureInfo.InvariantCulture));
+                if (Listeners.ValueChanged.TryGetValue(slider, out Action changed))
+                    changed();
+            }
             Engine.Step();
             return "ok";
         }
