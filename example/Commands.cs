@@ -75,10 +75,10 @@ public static class Commands
         if (words[1] == "InputField.text" || words[1] == "Slider.value")
         {
             if (target[0] == "InputField")
-                Shown<InputField>(null).text = string.Join(" ", args);
+                ((InputField)Shown(typeof(InputField), null)).text = string.Join(" ", args);
             else
             {
-                Slider slider = Shown<Slider>(args.Length > 1 ? args[1] : null);
+                Slider slider = (Slider)Shown(typeof(Slider), args.Length > 1 ? args[1] : null);
                 slider.value = Mathf.Clamp01(float.Parse(args[0], CultureInfo.InvariantCulture));
                 if (Listeners.ValueChanged.TryGetValue(slider, out Action changed))
                     changed();
@@ -88,8 +88,7 @@ public static class Commands
         }
         Type type = typeof(ItemsManager).Assembly.GetTypes().FirstOrDefault(t => t.Name == target[0] && typeof(Component).IsAssignableFrom(t))
             ?? throw new ArgumentException("no component " + target[0]);
-        Component component = Engine.Objects.Where(o => o.activeInHierarchy).Select(o => Peek(o, type)).FirstOrDefault(c => c != null)
-            ?? throw new ArgumentException("no active " + type.Name);
+        Component component = Shown(type, null);
         MethodInfo method = null;
         for (Type t = type; t != null && method == null; t = t.BaseType)
         {
@@ -151,10 +150,10 @@ public static class Commands
     }
 
     // the first shown component of that type (on an object of that name)
-    static T Shown<T>(string name) where T : Component
+    static Component Shown(Type type, string name)
     {
-        return Engine.Objects.Where(o => o.activeInHierarchy && (name == null || o.name == name)).Select(o => (T)Peek(o, typeof(T)))
-            .FirstOrDefault(c => c != null) ?? throw new ArgumentException("no shown " + typeof(T).Name + " " + name);
+        return Engine.Objects.Where(o => o.activeInHierarchy && (name == null || o.name == name)).Select(o => Peek(o, type))
+            .FirstOrDefault(c => c != null) ?? throw new ArgumentException("no shown " + type.Name + " " + name);
     }
 
     static bool Takes(MethodInfo m, int count)

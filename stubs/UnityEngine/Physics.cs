@@ -55,7 +55,7 @@ namespace UnityEngine
     internal static class Physics
     {
         const float Gravity = -9.81f;
-        const float Friction = 0.6f * 9.81f;
+        const float Friction = -0.6f * Gravity;
 
         internal static readonly List<Collider> colliders = new List<Collider>();
         internal static readonly List<Rigidbody> bodies = new List<Rigidbody>();
