@@ -279,6 +279,7 @@ public static class GamePlayScene
         manager.rightBorderCam = right;
         Wire.Set(manager, "coinPref", coins);
         Wire.Set(manager, "soulPref", soul);
+        Wire.Set(manager, "hecarimChild", skeleton1);
 
         Player();
         Canvas();

@@ -24,6 +24,9 @@ public class GamePlayManager : MonoBehaviour
     private GameObject[] coinPref;
     [SerializeField]
     private GameObject soulPref;
+    // The same prefab as Hecarim's hecarimChild
+    [SerializeField]
+    private GameObject hecarimChild;
     [SerializeField]
     private float timeWarningBoss = 3f;
     [SerializeField]
@@ -90,6 +93,7 @@ public class GamePlayManager : MonoBehaviour
         PoolManager.instance.CreatePoolSpiderChild(10);
         PoolManager.instance.CreatePoolMaokaiChild(10);
         PoolManager.instance.CreatePoolBossStone(3);
+        PoolManager.instance.CreatePool(hecarimChild, 5);
     }
 
     IEnumerator StartFirstWave()
