@@ -113,7 +113,7 @@ public static class Commands
         return result == null || result is IEnumerator ? "ok" : result.ToString();
     }
 
-    // Throws unless a button or a clip event of the scenes calls Type.Method (with that int argument, its button
+    // Throws unless a button or a clip event of the scenes calls Type.Method (with that argument, its button
     // shown), or it is a pointer or drag event of the component.
     static void Refuse(Component component, string method, string[] args)
     {
@@ -126,12 +126,19 @@ public static class Commands
                 continue;
             for (int i = 1; i < handler.Length; i++)
             {
+                // "a-b": an int in that range; else the values ("true|false")
                 string[] range = handler[i].Split('-');
-                int value = int.Parse(args[i - 1], CultureInfo.InvariantCulture);
-                if (value < int.Parse(range[0]) || value > int.Parse(range[1]))
-                    throw new ArgumentException("no button calls " + name + " " + value);
+                string arg = args[i - 1].ToLowerInvariant();
+                bool passed = range.Length == 2
+                    ? int.TryParse(arg, NumberStyles.Integer, CultureInfo.InvariantCulture, out int value)
+                        && value >= int.Parse(range[0], CultureInfo.InvariantCulture) && value <= int.Parse(range[1], CultureInfo.InvariantCulture)
+                    : handler[i].Split('|').Contains(arg);
+                if (!passed)
+                    throw new ArgumentException("no button calls " + name + " " + arg);
             }
-            if (Listeners.Buttons.TryGetValue(name, out string buttons) && !ButtonShown(component, buttons, args))
+            // a button of that argument, else of the handler
+            if ((Listeners.Buttons.TryGetValue(name + " " + args.FirstOrDefault()?.ToLowerInvariant(), out string buttons)
+                    || Listeners.Buttons.TryGetValue(name, out buttons)) && !ButtonShown(component, buttons, args))
                 throw new ArgumentException("the button of " + name + " is hidden");
             return;
         }

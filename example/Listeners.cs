@@ -4,7 +4,8 @@ using UnityEngine.UI;
 
 // What the scenes wire, as a Unity scene holds its buttons' persistent listeners and a clip its events: per scene,
 // the handlers that a button's OnClick or a clip's event calls ("Type.Method", then "a-b" for the int argument that
-// the buttons pass), the buttons that the game's code hides, and the objects that the blank clips switch.
+// the buttons pass, or the bool ones: "true|false"), the buttons that the game's code hides, and the objects that the
+// blank clips switch.
 // A typed `call` or `active` reaches only these (and pointer events, InputField.text and Slider.value).
 public static class Listeners
 {
@@ -16,17 +17,17 @@ public static class Listeners
         },
         ["MainMenu"] = new[]
         {
-            "MainMenuManager.ClickPlayAdventure", "MainMenuManager.ClickUISkill", "MainMenuManager.ClickUIInventory",
-            "MainMenuManager.ClickUIShop", "MainMenuManager.ClickUICraft", "MainMenuManager.ClickIconStamina",
-            "MainMenuManager.ClickIconCoin", "MainMenuManager.ClickIconGem", "MainMenuManager.ButtonReward",
-            "MainMenuManager.ButtonSpin", "MainMenuManager.ButtonLogin7Day", "MainMenuManager.ButtonConfirmExit",
+            "MainMenuManager.ClickPlayAdventure", "MainMenuManager.ClickUISkill true|false", "MainMenuManager.ClickUIInventory true|false",
+            "MainMenuManager.ClickUIShop true|false", "MainMenuManager.ClickUICraft true|false", "MainMenuManager.ClickIconStamina",
+            "MainMenuManager.ClickIconCoin", "MainMenuManager.ClickIconGem", "MainMenuManager.ButtonReward true|false",
+            "MainMenuManager.ButtonSpin true|false", "MainMenuManager.ButtonLogin7Day true|false", "MainMenuManager.ButtonConfirmExit false",
             "MainMenuManager.ExitGame", "MainMenuManager.CommingSoon", "MainMenuManager.CloseNoti", "MainMenuManager.CloseNoInternet",
             // skills; the panels' close buttons play the close clip, whose end calls Close
             "UISkillManager.ButtonSkill 0-3", "UISkillManager.ButtonPassive 0-2", "UISkillManager.ButtonUpgrade",
             "UISkillManager.CloseAnim", "UISkillManager.Close",
             "UIInventoryManager.ButtonShowListItem 1-5", "UIInventoryManager.ButtonClickItem 1-4",
-            "UIInventoryManager.ButtonClickItemInventory 0-59", "UIInventoryManager.ButtonClosePopUpDetail",
-            "UIInventoryManager.ButtonClickLockItem", "UIInventoryManager.ButtonEquipItem",
+            "UIInventoryManager.ButtonClickItemInventory 0-59", "UIInventoryManager.ButtonClosePopUpDetail true|false",
+            "UIInventoryManager.ButtonClickLockItem true|false", "UIInventoryManager.ButtonEquipItem",
             "UIInventoryManager.ButtonUnEquipItem", "UIInventoryManager.ButtonSellItem", "UIInventoryManager.ButtonCraftItem",
             "UIInventoryManager.ButtonWatchVideoOpenSlotRing", "UIInventoryManager.ButtonWatchVideoOpenSlotPendant",
             "UIInventoryManager.ButtonWatchVideoOpenSlot", "UIInventoryManager.ButtonBuyAllSlot",
@@ -35,13 +36,13 @@ public static class Listeners
             "UICraftManager.ButtonClickItemInventory 0-59", "UICraftManager.ButtonClosePopUpDetail", "UICraftManager.ButtonClickLockItem",
             "UICraftManager.ButtonCraftItem", "UICraftManager.ButtonUnCraftItem", "UICraftManager.ButtonUnMaterialPowerUp 0-9",
             "UICraftManager.ButtonPowerUpItem", "UICraftManager.ButtonUnEvolveItem", "UICraftManager.ButtonUnMaterialEvolve 0-2",
-            "UICraftManager.ButtonClickHammer 0-2", "UICraftManager.ButtonEvolve", "UICraftManager.ButtonConfirmEvolve",
+            "UICraftManager.ButtonClickHammer 0-2", "UICraftManager.ButtonEvolve", "UICraftManager.ButtonConfirmEvolve false",
             "UICraftManager.ButtonOKStartEvolve", "UICraftManager.ButtonClosePopUpFailed", "UICraftManager.ButtonWatchVideoOpenSlot",
             "UICraftManager.ButtonBuyAllSlot", "UICraftManager.ButtonCancelBuyAllSlot", "UICraftManager.CloseAnim",
             "UICraftManager.Close", "UIEvolveSuccess.CloseThis",
             "UIShopManager.ButtonType 0-4", "UIShopManager.ButtonBuyPackStamina 0-2", "UIShopManager.ButtonWatchVideoStamina",
             "UIShopManager.ButtonBuyPackCoin 0-2", "UIShopManager.ButtonBuyPackGem 0-4", "UIShopManager.ButtonBuyPackCoinChest 0-5",
-            "UIShopManager.ButtonBuyPackGemChest 0-5", "UIShopManager.ButtonOKConfirmOpen", "UIShopManager.ButtonOpenPopUpConfirm",
+            "UIShopManager.ButtonBuyPackGemChest 0-5", "UIShopManager.ButtonOKConfirmOpen", "UIShopManager.ButtonOpenPopUpConfirm false",
             "UIShopManager.ClosePopupConfirm", "UIShopManager.ButtonCloseChestAnim", "UIShopManager.ClosePopUpSlot",
             "UIShopManager.ButtonWatch10Video", "UIShopManager.CloseAnim",
             "UIOpenCoinChestFree.ButtonOpenChestFree", "UIOpenCoinChestFree.ButtonWatchVideoFree",
@@ -49,25 +50,25 @@ public static class Listeners
             "UISpinController.ButtonStartSpin", "UISpinController.ButtonRewardSpin", "UISpinController.ButtonBuySpinCoin",
             "UISpinController.ButtonFreeSpin", "UISpinController.ButtonWatchVideoFreeSpin", "UISpinController.CloseSpin",
             "UILogin7Day.ButtonClaim", "UIRewardManager.ButtonWatchVideoFree 0-3",
-            "UISettingManager.ButtonSetting", "UISettingManager.ButtonRate", "UISettingManager.ButtonStar 1-5",
+            "UISettingManager.ButtonSetting true|false", "UISettingManager.ButtonRate true|false", "UISettingManager.ButtonStar 1-5",
             "UISettingManager.ButtonPolicy",
             // map select (kept into GamePlay) and the tutorial
             "SelectMapPanel.ClickBack", "SelectMapPanel.ClickNext", "SelectMapManager.SelectMap 0-29", "SelectMapManager.Back",
-            "SelectMapManager.CommingSoon", "InforMapManager.Fight", "InforMapManager.CanCel", "InforMapManager.ShowFullSlot",
+            "SelectMapManager.CommingSoon", "InforMapManager.Fight", "InforMapManager.CanCel", "InforMapManager.ShowFullSlot false",
             "TutorialManager.ButtonSkipTutorial", "ClickButtonTurorial.ButtonClickAdventure", "ClickButtonTurorial.ButtonClickSelectMap1",
             "ClickButtonTurorial.ButtonClickFight", "ClickButtonTurorial.ClickStepButton", "ClickButtonTurorial.ButtonMainMenu",
             "ClickButtonTurorial.ButtonInventory", "ClickButtonTurorial.ButtonClaimLogin7", "ClickButtonTurorial.ButtonBackLogin7"
         },
         ["GamePlay"] = new[]
         {
-            "UIGamePlayManager.ShowPausePanel", "UIGamePlayManager.PauseToGameMenu", "UIGamePlayManager.SoundOn",
-            "UIGamePlayManager.MusicOn", "UIGamePlayManager.NextPanelEndGame", "UIGamePlayManager.GameMenu",
+            "UIGamePlayManager.ShowPausePanel true|false", "UIGamePlayManager.PauseToGameMenu", "UIGamePlayManager.SoundOn true|false",
+            "UIGamePlayManager.MusicOn true|false", "UIGamePlayManager.NextPanelEndGame", "UIGamePlayManager.GameMenu",
             "UIGamePlayManager.ReplayMap", "UIGamePlayManager.NextMap", "UIGamePlayManager.SelectMap",
-            "UIGamePlayManager.ButtonRateGame", "UIGamePlayManager.ShowLevelUp", "UIGamePlayManager.ShowEndLevel30",
+            "UIGamePlayManager.ButtonRateGame false", "UIGamePlayManager.ShowLevelUp false", "UIGamePlayManager.ShowEndLevel30 false",
             "UIGamePlayManager.ActiveArrow", "UIRateGamePlay.ButtonStar 1-5",
             "UIPlayerController.Attack", "UIPlayerController.Dash", "UIPlayerController.Skill1", "UIPlayerController.Skill2",
             "UIPlayerController.Skill3", "UIPlayerController.ButtonWatchBuffDamage", "UIPlayerController.ButtonWatchBuffArmor",
-            "ToolManager.InitEnemy", "ToolManager.Replay",
+            "ToolManager.InitEnemy 0-12", "ToolManager.Replay",
             // the player's clip events
             "PlayerController.OutAnimToIdle", "PlayerController.IncCurAttack", "PlayerController.MoveFowardAttack",
             "PlayerController.IncCurSkill1", "PlayerController.CannotGhostSkill2", "PlayerController.CanGhostSkill2",
@@ -106,8 +107,39 @@ public static class Listeners
         ["UIGamePlayManager.NextPanelEndGame"] = "BtnNextPanel",
         // the won map's main menu button, or the failed panel's
         ["UIGamePlayManager.GameMenu"] = "BtnMain|UIFailedGame",
-        // the tab not chosen (power up or evolve) is the button that switches to it
-        ["UICraftManager.ButtonSelectTypeCraft"] = "btnDisSelectPowerUp|btnDisSelectEvolve"
+        // the popups' and panels' buttons ("Type.Method arg": the button that passes that argument)
+        ["MainMenuManager.ExitGame"] = "uiConfirmExit",
+        ["MainMenuManager.CloseNoInternet"] = "noInternetPopup",
+        ["UIShopManager.ButtonOKConfirmOpen"] = "popUpConfirmBuy",
+        ["UISpinController.ButtonRewardSpin"] = "popupReward",
+        ["UIInventoryManager.ButtonSellItem"] = "popUpItemInventory",
+        ["UIInventoryManager.ButtonEquipItem"] = "popUpItemInventory",
+        ["UIInventoryManager.ButtonCraftItem"] = "popUpItemInventory",
+        ["UIInventoryManager.ButtonClickLockItem true"] = "popUpItemInventory",
+        ["UIInventoryManager.ButtonClickLockItem false"] = "popUpItemCharacter",
+        ["UIInventoryManager.ButtonUnEquipItem"] = "popUpItemCharacter",
+        ["UIInventoryManager.ButtonBuyAllSlot"] = "popup_openSlot",
+        ["UICraftManager.ButtonClickLockItem"] = "popUpItemInventory",
+        ["UICraftManager.ButtonCraftItem"] = "popUpItemInventory",
+        ["UICraftManager.ButtonBuyAllSlot"] = "popup_openSlot",
+        ["UICraftManager.ButtonPowerUpItem"] = "uiPowerUp",
+        ["UICraftManager.ButtonUnCraftItem"] = "uiPowerUp",
+        ["UICraftManager.ButtonUnMaterialPowerUp"] = "uiPowerUp",
+        ["UICraftManager.ButtonEvolve"] = "uiEvolve",
+        ["UICraftManager.ButtonUnEvolveItem"] = "uiEvolve",
+        ["UICraftManager.ButtonUnMaterialEvolve"] = "uiEvolve",
+        ["UICraftManager.ButtonClickHammer"] = "uiEvolve",
+        ["UICraftManager.ButtonOKStartEvolve"] = "popupConfirmEvolve",
+        ["UIPlayerController.ButtonWatchBuffDamage"] = "imgBuffDamage",
+        ["UIPlayerController.ButtonWatchBuffArmor"] = "imgBuffArmor",
+        ["UIGamePlayManager.ShowPausePanel true"] = "UIGamePlay",
+        ["UIGamePlayManager.ShowPausePanel false"] = "UIPauseGame",
+        ["UIGamePlayManager.PauseToGameMenu"] = "UIPauseGame",
+        ["UIGamePlayManager.SoundOn"] = "UIPauseGame",
+        ["UIGamePlayManager.MusicOn"] = "UIPauseGame",
+        ["UIGamePlayManager.NextMap"] = "UIEndGame",
+        ["UIGamePlayManager.ReplayMap"] = "UIEndGame|UIFailedGame",
+        ["UIGamePlayManager.SelectMap"] = "UIEndGame|UIFailedGame"
     };
 
     // what moving a Slider calls (its onValueChanged listener), set by the scene builder
@@ -118,6 +150,6 @@ public static class Listeners
     {
         "PlayerAttack", "PlayerSkill1", "PlayerSkill2", "PlayerSkill3",
         "Skeleton1Attack", "Skeleton2Attack", "Skeleton3Attack", "Skeleton4Attack", "BatAttack", "SpiderMAttack",
-        "SpiderCAttack", "MaokaiMAttack", "MaokaiCExplosive", "HecarimAttack", "HecarimSlash", "BuffaloSkill"
+        "SpiderCAttack", "MaokaiMAttack", "MaokaiCExplosive", "HecarimAttack", "HecarimSlash"
     };
 }

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -225,10 +224,10 @@ public static class MainMenuScene
         Wire.Set(panel, "canvasInfor", infor.gameObject);
         Scenes.Parts<Text>(infor, "listTextMission", "Mission", 3, infor.transform);
         Scenes.Label(Scenes.Panel(infor, "uiFullSlot", "FullSlot", infor.transform), "YOUR INVENTORY IS ALMOST FULL!");
-        // the 5 enemy and 5 drop image slots start off: the map info switches on those its map uses
-        foreach (Image slot in Scenes.Parts<Image>(infor, "listImgEnemies", "Enemy", 5, infor.transform)
-                     .Concat(Scenes.Parts<Image>(infor, "listImgItems", "Drop", 5, infor.transform)))
+        // the 5 enemy image slots start off: the map info switches on those its map uses (it clears the drops itself)
+        foreach (Image slot in Scenes.Parts<Image>(infor, "listImgEnemies", "Enemy", 5, infor.transform))
             slot.gameObject.SetActive(false);
+        Scenes.Parts<Image>(infor, "listImgItems", "Drop", 5, infor.transform);
         Wire.Fill(infor);
 
         panel.listInforMap = Maps.Build(pt);

@@ -320,15 +320,14 @@ public class FightTests : GameTest
         Assert.Contains("UIPauseGame", Do("wait 2", "show"));
         Assert.Equal(at, Gm.listCurEnemies[0].transform.position);
         Assert.Equal(seconds, Ui.curTime);
-        Do("call UIGamePlayManager.ShowPausePanel false", "wait 1.1");
-        Assert.NotEqual(at, Gm.listCurEnemies[0].transform.position);
-
         Do("call UIGamePlayManager.SoundOn false", "call UIGamePlayManager.MusicOn false");
         Assert.Equal(0, AudioListener.volume);
         Assert.Equal(0, SoundManager.instance.audio_BG.volume);
         Assert.False(SoundManager.isSoundOn || SoundManager.isMusicOn);
         Do("call UIGamePlayManager.SoundOn true", "call UIGamePlayManager.MusicOn true");
         Assert.Equal(1, AudioListener.volume);
+        Do("call UIGamePlayManager.ShowPausePanel false", "wait 1.1");
+        Assert.NotEqual(at, Gm.listCurEnemies[0].transform.position);
 
         Skill3();
         string screen = Do("show");

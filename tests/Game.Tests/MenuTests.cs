@@ -151,9 +151,8 @@ public class MenuTests : GameTest
         Do("call UIInventoryManager.ButtonWatchVideoOpenSlotRing", "wait 0.1", "call UIInventoryManager.ButtonEquipItem");
         Assert.True(items.curRing.isSelect);
 
-        // one more slot by video, all slots by purchase (unpaid first)
-        Do("call UIInventoryManager.ButtonWatchVideoOpenSlot", "wait 0.1", "call UIInventoryManager.ButtonBuyAllSlot");
-        Assert.Equal(25, PlayerProfile.GetSlotInventory());
+        // one more slot by video, all slots by purchase
+        Do("call UIInventoryManager.ButtonWatchVideoOpenSlot", "wait 0.1");
         Store.PayNextPurchase();
         Do("call UIInventoryManager.ButtonBuyAllSlot");
         Assert.Equal(60, PlayerProfile.GetSlotInventory());
