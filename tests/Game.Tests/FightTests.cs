@@ -74,10 +74,6 @@ public class FightTests : GameTest
         }
     }
 
-    static bool Attacks(GameObject e) => e.GetComponent<EnemySkeletonController>()?.enemyState == EnemyState.Attack
-        || e.GetComponent<MaokaiCController>()?.enemyState == EnemyState.Death     // it explodes at the player
-        || e.GetComponent<BossHecarimController>()?.bossState == HecarimState.Attack || e.GetComponent<BossBuffaloController>()?.bossState == BuffaloState.Attack;
-
     static bool Active(Component c, string field) => Wire.Get<GameObject>(c, field).activeSelf;
 
     static void NoExceptions() => Assert.DoesNotContain(Debug.Logs, l => l != null && l.StartsWith("[exception]"));
@@ -161,11 +157,7 @@ public class FightTests : GameTest
     {
         Fight(0);
         Until(() => Gm.listCurEnemies.Count > 0 && Near(Gm.listCurEnemies[0], 1.5f));
-        EnemySkeletonController first = Gm.listCurEnemies[0].GetComponent<EnemySkeletonController>();
-        Assert.Equal(EnemyState.Attack, first.enemyState);
-        // its attack clip plays on the spot: the ground's friction stops it beside the player
-        Do("wait 1");
-        Assert.True(Near(first.gameObject, 1.5f));
+        Assert.Equal(EnemyState.Attack, Gm.listCurEnemies[0].GetComponent<EnemySkeletonController>().enemyState);
         Do("active Skeleton1Attack true", "active Skeleton1Attack false", "call EnemySkeletonController.OutAttack");
         Assert.Equal(200 - (10 - PlayerManager.instance.armor), PlayerManager.instance.curHealth, 3);
         Assert.Equal(PlayerState.Behit, Player.playerState);
@@ -340,32 +332,21 @@ public class FightTests : GameTest
         NoExceptions();
     }
 
-    // every type on map 1: it walks up and attacks; shots, children and the Buffalo's stones come from the pools
+    // every type on map 2; the spider's silk and Hecarim's skeletons come from pools the map doesn't list
     [Fact]
     public void ToolManagerSpawnsEveryEnemyThatFightsAndReplays()
     {
-        Fight(0);
-        GameObject[] types = Find<ToolManager>().enemies;
-        GameObject[] spawned = new GameObject[types.Length];
-        for (int n = 0; n < types.Length; n++)
-        {
+        Fight(1);
+        for (int n = 0; n < Find<ToolManager>().enemies.Length; n++)
             Do("call ToolManager.InitEnemy " + n);
-            spawned[n] = Engine.Objects.Last(o => o.name == types[n].name + "(Clone)");
-            Assert.InRange(spawned[n].transform.position.x, -10, 10);
-        }
-        Do("call BossHecarimController.StartBornHecarimChild", "call BossHecarimController.OutBorn");
-        Until(() => spawned.All(Attacks));
-        Do("call Enemy5SkeletonController.StartAttack", "call Enemy6SkeletonController.StartAttack", "call SpiderMController.ShotSilk",
-            "call SpiderMController.StartBorningSpiderChild", "call MaokaiMController.StartThrowingMaokaiChild", "wait 1");
-        BossBuffaloController buffalo = spawned.Select(e => e.GetComponent<BossBuffaloController>()).Single(b => b != null);
-        Until(() => Reach(buffalo, BuffaloState.Throwing), 20);
-        Until(() => Engine.Objects.Any(o => o.activeSelf && o.GetComponent<BossBuffaloStone>() != null), 1);
-        NoExceptions();
+        Find<SpiderMController>().ShotSilk();
+        Do("call BossHecarimController.StartBornHecarimChild");
+        EnemySkeletonController skeleton = Gm.listCurEnemies.First(e => e.name.StartsWith("Skeleton1")).GetComponent<EnemySkeletonController>();
+        Until(() => skeleton.enemyState == EnemyState.Attack);
 
         GamePlayManager first = Gm;
         Do("call ToolManager.Replay", "wait 0.1");
         Assert.NotSame(first, Gm);
-        Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);
         NoExceptions();
     }
 

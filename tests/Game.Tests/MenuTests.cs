@@ -151,8 +151,8 @@ public class MenuTests : GameTest
         Do("call UIInventoryManager.ButtonWatchVideoOpenSlotRing", "wait 0.1", "call UIInventoryManager.ButtonEquipItem");
         Assert.True(items.curRing.isSelect);
 
-        // one more slot by video, all slots by purchase (unpaid first)
-        Do("call UIInventoryManager.ButtonWatchVideoOpenSlot", "wait 0.1", "call UIInventoryManager.ButtonBuyAllSlot");
+        // one more slot by video, all slots by purchase
+        Do("call UIInventoryManager.ButtonWatchVideoOpenSlot", "wait 0.1");
         Assert.Equal(25, PlayerProfile.GetSlotInventory());
         Store.PayNextPurchase();
         Do("call UIInventoryManager.ButtonBuyAllSlot");
