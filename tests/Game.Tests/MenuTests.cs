@@ -153,6 +153,7 @@ public class MenuTests : GameTest
 
         // one more slot by video, all slots by purchase
         Do("call UIInventoryManager.ButtonWatchVideoOpenSlot", "wait 0.1");
+        Assert.Equal(25, PlayerProfile.GetSlotInventory());
         Store.PayNextPurchase();
         Do("call UIInventoryManager.ButtonBuyAllSlot");
         Assert.Equal(60, PlayerProfile.GetSlotInventory());
