@@ -48,13 +48,22 @@ public static class Commands
                 case "wait":
                     Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
                     return "ok";
+                case "background":
+                    // the phone's home button (true) and back to the game (false), then a frame as Unity runs one
+                    Engine.Pause(bool.Parse(words[1]));
+                    Engine.Step();
+                    return "ok";
+                case "network":
+                    Application.internetReachability = words[1] == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork
+                        : words[1] == "off" ? NetworkReachability.NotReachable : throw new ArgumentException("network on|off");
+                    return "ok";
                 case "show":
                     return Show();
                 case "quit":
                     Engine.Quit();
                     return "bye";
                 default:
-                    return "error: unknown command " + words[0] + " (call, active, key, wait, show, quit)";
+                    return "error: unknown command " + words[0] + " (call, active, key, wait, background, network, show, quit)";
             }
         }
         catch (Exception e)
@@ -208,7 +217,8 @@ public static class Commands
         go.SetActive(active);
     }
 
-    // The screen: the scene, the open panels (active children of a canvas), every shown text and slider.
+    // The screen: the scene, the open panels (active children of a canvas), every shown text and slider, and every
+    // shown image the game fills (its fillAmount below 1: bars, cooldown masks).
     static string Show()
     {
         List<string> lines = new List<string> { "scene: " + SceneManager.GetActiveScene().name };
@@ -224,6 +234,9 @@ public static class Commands
             Slider slider = (Slider)Peek(go, typeof(Slider));
             if (slider != null)
                 lines.Add(go.name + ": " + slider.value.ToString(CultureInfo.InvariantCulture));
+            Image image = (Image)Peek(go, typeof(Image));
+            if (image != null && image.fillAmount < 1f)
+                lines.Add(go.name + ": " + image.fillAmount.ToString(CultureInfo.InvariantCulture));
         }
         return string.Join("\n", lines);
     }

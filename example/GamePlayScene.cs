@@ -368,6 +368,9 @@ public static class GamePlayScene
         UIPlayerController control = Wire.Add<UIPlayerController>("UIPlayerController", hud);
         Wire.Set(control, "data", GameData.player);
         Wire.Fill(control);
+        // the buffs' offers: child 0 is the bar of the time left to take them
+        Wire.Go("imgBGBuffDamage", Wire.Get<GameObject>(control, "imgBuffDamage").transform);
+        Wire.Go("imgBGBuffArmor", Wire.Get<GameObject>(control, "imgBuffArmor").transform);
         UIPlayerMovement movement = Wire.Add<UIPlayerMovement>("UIPlayerMovement", hud);
         Wire.Go("Joystick", movement.transform);
         movement.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 300);

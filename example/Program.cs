@@ -1,7 +1,8 @@
 using System;
+using UnityEngine;
 
-// `dotnet run --project example`: starts the game and hands it the typed commands, one a line, until `quit`
-// or the end of the input.
+// `dotnet run --project example`: starts the game and hands it the typed commands, one a line, until `quit`,
+// the game's own exit or the end of the input.
 public static class Program
 {
     public static void Main()
@@ -15,6 +16,9 @@ public static class Program
                 Console.WriteLine(output);
             if (line.Trim() == "quit")
                 return;
+            // the game's own exit (Application.Quit) ends it as the end of the input does
+            if (Application.quitRequested)
+                break;
         }
         Console.WriteLine(Commands.Run("quit"));
     }

@@ -49,7 +49,10 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
+        float fill = 1f;
+
+        // kept within 0..1, as Unity's
+        public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
 
         public void SetNativeSize()
         {

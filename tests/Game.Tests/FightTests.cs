@@ -241,6 +241,7 @@ public class FightTests : GameTest
 
         Until(() => { Skill3(); return boss.isRage; });
         Assert.InRange(Wire.Get<Image>(Ui, "bossHealthBar").fillAmount, 0.01f, 0.5f);
+        Assert.Contains("bossHealthBar: 0.", Do("show"));
         Assert.True(Active(boss.GetComponent<BossHecarimManager>(), "rageEffect"));
         Until(() => { Skill3(); return Gm.gameState == GameState.Win; });
         Assert.Equal(HecarimState.Death, boss.bossState);
