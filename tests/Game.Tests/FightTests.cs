@@ -124,6 +124,9 @@ public class FightTests : GameTest
         Assert.Equal(PlayerState.Dash, Player.playerState);
         Do("call PlayerController.OutAnimToIdle", "key Q");
         Assert.Equal(PlayerState.Idle, Player.playerState);
+        // the cooldown starts 0.5 s after the dash and lasts its whole time
+        Do("wait 0.6", "key Q");
+        Assert.Equal(PlayerState.Idle, Player.playerState);
         Do("key W");
         Assert.Equal(SkillState.Skill1, Player.skillState);
         Do("call PlayerController.OutAnimToIdle", "key W");
@@ -147,7 +150,10 @@ public class FightTests : GameTest
         Damaged(1000);
         Assert.Equal(200 - 4 * (50 - manager.armor), manager.curHealth, 3);
         Do("call PlayerController.OutAnimToIdle");
+        // bound by a silk, then killed: the binding's end leaves the player dead
+        manager.DamagedBySilk(1, 1);
         Damaged(1000);
+        Do("wait 1.1");
         Assert.Equal(PlayerState.Death, Player.playerState);
         NoExceptions();
     }
@@ -212,6 +218,16 @@ public class FightTests : GameTest
         Until(() => Enemy<Enemy5SkeletonController>().enemyState == EnemyState.Attack);
         Do("call Enemy5SkeletonController.StartAttack");
         Until(() => manager.curHealth < health, 2);
+
+        // attacks 2-4 end before their clip's event: the fifth casts the fire that the fourth would have, which knocks down
+        Enemy5SkeletonController mage = Enemy<Enemy5SkeletonController>();
+        for (int n = 0; n < 4; n++)
+        {
+            mage.OutAttack();
+            Until(() => mage.enemyState == EnemyState.Attack);
+        }
+        Do("call PlayerController.OutAnimToIdle", "call Enemy5SkeletonController.StartAttack");
+        Assert.Equal(PlayerState.KnockDown, Player.playerState);
         NoExceptions();
     }
 
@@ -230,12 +246,23 @@ public class FightTests : GameTest
         Do("call BossHecarimController.StartBornHecarimChild", "wait 1", "call BossHecarimController.OutBorn");
         Assert.Contains(Gm.listCurEnemies, e => e.GetComponent<Entity>().isBorn);
         Assert.Equal(HecarimState.Move, boss.bossState);
+        // stunned, it neither moves nor attacks until the stun ends
+        boss.SetStateStun(1);
+        Do("wait 0.5");
+        Assert.Equal(HecarimState.Stun, boss.bossState);
+        Do("wait 0.6");
+        Assert.NotEqual(HecarimState.Stun, boss.bossState);
 
         Until(() => { Skill3(); return boss.isRage; });
         Assert.InRange(Wire.Get<Image>(Ui, "bossHealthBar").fillAmount, 0.01f, 0.5f);
         Assert.Contains("bossHealthBar: 0.", Do("show"));
         Assert.True(Active(boss.GetComponent<BossHecarimManager>(), "rageEffect"));
-        Until(() => { Skill3(); return Gm.gameState == GameState.Win; });
+        // killed while stunned: the stun's end leaves it dead
+        boss.SetStateStun(1);
+        boss.GetComponent<BossHecarimManager>().curHealth = 1;
+        Skill3();
+        Assert.Equal(GameState.Win, Gm.gameState);
+        Until(() => !boss.gameObject.activeSelf);
         Assert.Equal(HecarimState.Death, boss.bossState);
         NoExceptions();
     }
@@ -405,6 +432,23 @@ public class FightTests : GameTest
         Gm.listCurEnemies[0].GetComponent<IEnemyDamagedBySkill>().DamagedBySkill(new PlayerDamage { damage = -1 }, false);
         Item item = Engine.Objects.Select(o => o.GetComponent<Item>()).Single(i => i != null && i.gameObject.activeInHierarchy);
         Assert.Contains(item.name, Map.listItems.Select(i => i.name));
+
+        // touched with no free slot it stays on the ground, unclaimed; with one, it is picked up
+        int items = PlayerProfile.GetCountAllItem();
+        PlayerPrefs.SetInt("slotasgfd", Hash.En(0));
+        Do("wait 0.6");
+        item.transform.position = Player.transform.position;
+        Do("wait 0.1");
+        Assert.True(item != null && item.gameObject.activeInHierarchy);
+        Assert.Empty(Ui.listItemReward);
+        PlayerPrefs.SetInt("slotasgfd", Hash.En(20));
+        item.transform.position = Player.transform.position + Vector3.right * 5;
+        Do("wait 0.1");
+        item.transform.position = Player.transform.position;
+        Do("wait 0.1");
+        Assert.True(item == null);
+        Assert.Single(Ui.listItemReward);
+        Assert.Equal(items + 1, PlayerProfile.GetCountAllItem());
     }
 
     // issue 3: the player's attack hit box reaches an enemy, which takes the PlayerDamage through its manager
@@ -426,6 +470,17 @@ public class FightTests : GameTest
         Do("wait 0.3");
         Assert.True(controller.transform.position.y > 0);
         Until(() => controller.enemyState == EnemyState.KnockUp, 3);
+
+        // a critical hit multiplies the damage of that hit: a combo's 4th attack, NO MERCY
+        PlayerManager manager = PlayerManager.instance;
+        PlayerStats.instance.perRateCrit = 100;
+        Player.curAttack = 4;
+        float crit = (150 + PlayerStats.instance.perCritDmg) / 100;
+        PlayerDamage hit = manager.CaculateDamageAttack();
+        Assert.True(hit.isCrit);
+        Assert.Equal(manager.damage / 100 * GameData.player.dmgAttack[3] * crit, hit.damage, 3);
+        float skill3 = PlayerProfile.listSkills.listSkills[3].perDmg + PlayerStats.instance.perIncSkillDmg;
+        Assert.Equal(manager.damage / 100 * skill3 * crit, manager.CaculateDamageSKill(3).damage, 3);
         NoExceptions();
     }
 
@@ -457,6 +512,14 @@ public class FightTests : GameTest
         Until(() => { Skill3(); return Gm.gameState == GameState.Win; });
         Assert.Equal(BuffaloState.Death, boss.bossState);
         Assert.True(Gm.totalCoinReward >= 300);
+
+        // back in its pool, then reused: it fights again
+        Until(() => !boss.gameObject.activeSelf);
+        GameObject again = PoolManager.instance.ReuseNotActive(GamePlayScene.buffalo, Player.position + Vector3.right * 8, Quaternion.identity);
+        Assert.Same(boss.gameObject, again);
+        again.SetActive(true);
+        Do("wait 0.1");
+        Assert.Equal((BuffaloState.Move, "Enemy"), (boss.bossState, again.tag));
         NoExceptions();
     }
 
@@ -464,10 +527,12 @@ public class FightTests : GameTest
     public void BuffaloRagesAtHalfHealthThrowsThreeStonesAndStonesBreak()
     {
         Fight(1);
+        GamePlayManager.curMap.GetComponent<WaveManager>().listWave[1].miniWaves[0].scaleArmor = 0;
         ClearWave();
         Until(() => Gm.listCurEnemies.Count > 0);
         BossBuffaloController boss = Enemy<BossBuffaloController>();
         BossBuffaloManager manager = boss.GetComponent<BossBuffaloManager>();
+        Assert.Equal(0, Wire.Get<float>(manager, "armor"));
         Until(() => Near(boss.gameObject, 8));
         for (int i = 0; i < 20 && manager.curHealth > 400; i++)
         {

@@ -225,11 +225,11 @@ public class UIGamePlayManager : MonoBehaviour
             int s = curTime - m * 60;
             if (s < 10)
             {
-                time.text = 0 + "" + m + ":" + 0 + "" + s;
+                time.text = m.ToString("00") + ":" + 0 + "" + s;
             }
             else
             {
-                time.text = 0 + "" + m + ":" + s;
+                time.text = m.ToString("00") + ":" + s;
             }
 
             yield return new WaitForSeconds(1f);
@@ -405,7 +405,6 @@ public class UIGamePlayManager : MonoBehaviour
         else
         {
             SoundManager.instance.audio_BG.volume = 0;
-            SoundManager.loudnessMusic = 0;
         }
         BtnMusic.GetChild(0).gameObject.SetActive(check);
         BtnMusic.GetChild(1).gameObject.SetActive(!check);

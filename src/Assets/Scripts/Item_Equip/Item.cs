@@ -103,11 +103,11 @@ public class Item : MonoBehaviour
                     ItemsManager.instance.AddPendant(this);
                     break;
                 }
+
+                UIGamePlayManager.instance.listItemReward.Add(new ItemReward(imageInventory, star));
+                SoundManager.instance.PlayGetItem();
+                Destroy(gameObject);
             }
-            
-            UIGamePlayManager.instance.listItemReward.Add(new ItemReward(imageInventory, star));
-            SoundManager.instance.PlayGetItem();
-            Destroy(gameObject);
         }
     }
 }

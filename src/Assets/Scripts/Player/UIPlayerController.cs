@@ -206,24 +206,28 @@ public class UIPlayerController : MonoBehaviour
     public void CoolDownDash()
     {
         isCoolDownDash = true;
+        timeRemainDash = PlayerStats.instance.timeCoolDownDash;
         mashDash.fillAmount = 1;
     }
 
     public void CoolDownSkill1()
     {
         isCoolDownSkill1 = true;
+        timeRemainSkill1 = PlayerStats.instance.timeCoolDownSkill1;
         mashSkill1.fillAmount = 1;
     }
 
     public void CoolDownSkill2()
     {
         isCoolDownSkill2 = true;
+        timeRemainSkill2 = PlayerStats.instance.timeCoolDownSkill2;
         mashSkill2.fillAmount = 1;
     }
     
     public void CoolDownSkill3()
     {
         isCoolDownSkill3 = true;
+        timeRemainSkill3 = PlayerStats.instance.timeCoolDownSkill3;
         mashSkill3.fillAmount = 1;
     }
 

@@ -426,7 +426,9 @@ public class PlayerController : MonoBehaviour {
         PlayAnimation("Idle");
         yield return new WaitForSeconds(timeBinding);
         m_Transform.GetChild(4).GetChild(0).gameObject.SetActive(false);
-        SetStateIdle();
+        if (playerState == PlayerState.Binding) {
+            SetStateIdle();
+        }
     }
     #endregion
     public void SetStateBehit () {

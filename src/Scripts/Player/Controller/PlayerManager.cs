@@ -47,6 +47,9 @@ public class PlayerManager : MonoBehaviour {
             if (control.playerState != PlayerState.Death && 
             curHealth < health) {
                 curHealth += PlayerStats.instance.perAutoRecoverHealth;
+                if (curHealth > health) {
+                    curHealth = health;
+                }
                 uiControl.UpdateHealthBar(curHealth / health);
                 uiManager.FloatingPopHealth(control.position, "+" + PlayerStats.instance.perAutoRecoverHealth);
             }
@@ -199,7 +202,7 @@ public class PlayerManager : MonoBehaviour {
             damage.damage = this.damage / 100 * data.dmgAttack[control.curAttack - 1];            
             float rateCrit = Random.Range(1, 100);
             if (rateCrit <= PlayerStats.instance.perRateCrit) {
-                damage.damage = (this.damage * (150 + PlayerStats.instance.perCritDmg) / 100);
+                damage.damage = (damage.damage * (150 + PlayerStats.instance.perCritDmg) / 100);
                 damage.isCrit = true;
             }
         }        
@@ -222,7 +225,7 @@ public class PlayerManager : MonoBehaviour {
             
             float rateCrit = Random.Range(1, 100);
             if (rateCrit <= PlayerStats.instance.perRateCrit) {
-                damage.damage = (this.damage * (150 + PlayerStats.instance.perCritDmg) / 100);
+                damage.damage = (damage.damage * (150 + PlayerStats.instance.perCritDmg) / 100);
                 damage.isCrit = true;
             }
         }        
@@ -286,7 +289,7 @@ public class PlayerManager : MonoBehaviour {
             maxExp = data.baseExp + ((data.baseExp + playerData.level) * playerData.level);
         }
         if (isUpgrade) {
-            PlayerProfile.SetEXP(0);
+            PlayerProfile.SetEXP(allExp);
             uiManager.ShowLevelUp(true);
             uiManager.SetValueLevelUp(playerData);
         } else {

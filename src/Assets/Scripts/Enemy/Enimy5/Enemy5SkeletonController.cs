@@ -104,7 +104,7 @@ public class Enemy5SkeletonController : EnemySkeletonController
             go.GetComponent<Enemy5SkeletonAttack>().scaleDamage = scaleDamage;
             go.SetActive(true);
         }
-        else if(curAttack == 4)
+        else if(curAttack >= 4)
         {
             GameObject go = PoolManager.instance.ReuseNotActive(fireSkill,
                                             new Vector2(PlayerController.instance.position.x,skillPos.transform.position.y),

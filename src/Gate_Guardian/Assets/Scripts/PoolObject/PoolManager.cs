@@ -80,7 +80,7 @@ public class PoolManager : MonoBehaviour {
                 GameObject gameObject = Instantiate(prefab, canvas);
                 gameObject.SetActive(false);
                 poolDictionary[poolKey].Add(gameObject);
-                holder.transform.parent = transform;
+                gameObject.transform.parent = holder.transform;
             }
 
         }

@@ -53,6 +53,9 @@ public class BossBuffaloController : PoolObject
 
     private void OnEnable()
     {
+        bossState = BuffaloState.Idle;
+        isRage = false;
+        gameObject.tag = "Enemy";
         Entity entity = GetComponent<Entity>();
         scaleSpeed = entity.scaleSpeed;
         scaleDamage = entity.scaleDamage;

@@ -438,6 +438,9 @@ public class BossHecarimController : PoolObject
 
     public void SetStateStun(float timeStun)
     {
+        if(bossState == HecarimState.Death)
+            return;
+        bossState = HecarimState.Stun;
         PlayAnimation("Stun");
         StartCoroutine(StartStun(timeStun));
     }
@@ -445,7 +448,8 @@ public class BossHecarimController : PoolObject
     IEnumerator StartStun(float timeStun)
     {
         yield return new WaitForSeconds(timeStun);
-        SetStateIdle();
+        if(bossState == HecarimState.Stun)
+            SetStateIdle();
     }
 
     #region AUDIO
@@ -516,6 +520,10 @@ public class BossHecarimController : PoolObject
 
     void InitOnEnable()
     {
+        bossState = HecarimState.Idle;
+        rageState = RageState.None;
+        isRage = false;
+        gameObject.tag = "Enemy";
         Entity entity = GetComponent<Entity>(); 
         scaleSpeed = entity.scaleSpeed;
         moveSpeed = data.moveSpeed * scaleSpeed;

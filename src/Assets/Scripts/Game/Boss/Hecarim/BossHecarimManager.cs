@@ -21,7 +21,7 @@ public class BossHecarimManager : MonoBehaviour, IEnemyDamagedByAttack, IEnemyDa
         Entity info = GetComponent<Entity>(); 
         maxHealth = controller.data.health * info.scaleHP;
         curHealth = maxHealth;
-        armor = controller.data.armor * info.scaleHP;
+        armor = controller.data.armor * info.scaleArmor;
     }
 
     public void DamagedByAttack(PlayerDamage damage)

@@ -7,5 +7,6 @@ public enum HecarimState
     Borning,
     StartSkill2,
     EndSkill2,
-    Tired
+    Tired,
+    Stun
 }
