@@ -55,9 +55,9 @@ public static class Listeners
             // map select (kept into GamePlay) and the tutorial
             "SelectMapPanel.ClickBack", "SelectMapPanel.ClickNext", "SelectMapManager.SelectMap 0-29", "SelectMapManager.Back",
             "SelectMapManager.CommingSoon", "InforMapManager.Fight", "InforMapManager.CanCel", "InforMapManager.ShowFullSlot false",
-            "TutorialManager.ButtonSkipTutorial", "ClickButtonTurorial.ButtonClickAdventure", "ClickButtonTurorial.ButtonClickSelectMap1",
-            "ClickButtonTurorial.ButtonClickFight", "ClickButtonTurorial.ClickStepButton", "ClickButtonTurorial.ButtonMainMenu",
-            "ClickButtonTurorial.ButtonInventory", "ClickButtonTurorial.ButtonClaimLogin7", "ClickButtonTurorial.ButtonBackLogin7"
+            "TutorialManager.ButtonSkipTutorial", "ClickButtonTutorial.ButtonClickAdventure", "ClickButtonTutorial.ButtonClickSelectMap1",
+            "ClickButtonTutorial.ButtonClickFight", "ClickButtonTutorial.ClickStepButton", "ClickButtonTutorial.ButtonMainMenu",
+            "ClickButtonTutorial.ButtonInventory", "ClickButtonTutorial.ButtonClaimLogin7", "ClickButtonTutorial.ButtonBackLogin7"
         },
         ["GamePlay"] = new[]
         {

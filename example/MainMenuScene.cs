@@ -282,7 +282,7 @@ public static class MainMenuScene
         TutorialManager tutorial = manager.AddComponent<TutorialManager>();
         for (int i = 0; i < steps.Length; i++)
         {
-            ClickButtonTurorial step = stepObjects[i].AddComponent<ClickButtonTurorial>();
+            ClickButtonTutorial step = stepObjects[i].AddComponent<ClickButtonTutorial>();
             step.order = i;
             step.explanation = steps[i];
             Scenes.Label(stepObjects[i], steps[i]);

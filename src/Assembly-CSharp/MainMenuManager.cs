@@ -401,6 +401,7 @@ public static class Notification
   }
   public static void NotifiWhenQuitGame()
   {
+    CancelAll();
     for (var i = 0; i < 5; i++) NotifiFixed(i);
 
     DateTime dateTimeStart;

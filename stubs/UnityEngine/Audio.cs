@@ -9,6 +9,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
+        public bool ignoreListenerVolume;
         // for tests: the clip of the last Play()
         public AudioClip lastPlayed;
 

@@ -205,6 +205,21 @@ public class MenuTests : GameTest
         Assert.Equal(1, evolving.star);
         Assert.Equal(new[] { 0, 0 }, new[] { PlayerProfile.GetCoin(), PlayerProfile.GetGem() });
         Assert.Equal(2, items.listSwords.listSwords.Count);
+
+        // a 4-star sword evolved to the top star: the evolve panel empties, with no error
+        for (int i = 0; i < 4; i++)
+            items.AddSword(Prefab("Sword", 1, 4), 1, 0);
+        BaseItem[] swords = items.listSwords.listSwords.Where(s => s.star == 4).ToArray();
+        string Slot(BaseItem item) => "call UICraftManager.ButtonClickItemInventory " + Array.FindIndex(Wire.Get<Transform[]>(ui, "listSlots"), s => s.GetComponent<UIItemInventory>().item == item);
+        Do("call UICraftManager.ButtonUnEvolveItem");
+        Do(Slot(swords[0]), "call UICraftManager.ButtonCraftItem");
+        foreach (BaseItem material in swords.Skip(1))
+            Do(Slot(material));
+        swords[0].rateUpgradeFake[4] = 100;
+        PlayerProfile.AddCoin((int)GameData.expUpgrade.priceUpgradeStar[4]);
+        Do("call UICraftManager.ButtonEvolve", "call UICraftManager.ButtonOKStartEvolve", "wait 6");
+        Assert.Equal(5, swords[0].star);
+        Assert.False(Go(ui, "uiContentEvolve").activeSelf);
         NoExceptions();
     }
 
@@ -247,7 +262,9 @@ public class MenuTests : GameTest
         GameObject[] panels = Wire.Get<GameObject[]>(panel, "listPanel");
         Do("call SelectMapPanel.ClickNext");
         Assert.True(panels[1].activeSelf && !panels[0].activeSelf);
-        Do("call SelectMapPanel.ClickBack", "call SelectMapManager.SelectMap 0");
+        // map 3's four enemies, then map 1's one
+        GamePlayManager.listMaps.listMaps[2].state = 1;
+        Do("call SelectMapPanel.ClickBack", "call SelectMapManager.SelectMap 2", "call InforMapManager.CanCel", "call SelectMapManager.SelectMap 0");
         InforMapManager infor = Find<InforMapManager>();
         Assert.Equal(MapDetail.instance.mapName, Text(infor, "mapName"));
         Assert.True(Wire.Get<Transform>(infor, "goldStar").GetChild(1).gameObject.activeSelf);
@@ -297,12 +314,12 @@ public class MenuTests : GameTest
         ToMenu(true);
         TutorialManager tutorial = TutorialManager.Instance;
         Assert.Equal(new[] { true, false }, tutorial.tutorials.Take(2).Select(t => t.gameObject.activeSelf));
-        Do("call ClickButtonTurorial.ButtonClickAdventure", "wait 1.1");
+        Do("call ClickButtonTutorial.ButtonClickAdventure", "wait 1.1");
         Assert.True(Go(SelectMapPanel.instance, "canvasSelect").activeSelf);
         Assert.True(tutorial.tutorials[1].gameObject.activeSelf && !tutorial.tutorials[0].gameObject.activeSelf);
-        Do("call ClickButtonTurorial.ButtonClickSelectMap1");
+        Do("call ClickButtonTutorial.ButtonClickSelectMap1");
         Assert.True(Go(SelectMapPanel.instance, "canvasInfor").activeSelf);
-        Do("call ClickButtonTurorial.ButtonClickFight", "wait 1.5");
+        Do("call ClickButtonTutorial.ButtonClickFight", "wait 1.5");
         Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);
         Assert.False(tutorial.transform.parent.gameObject.activeSelf);
         Do("wait 2.5");

@@ -67,7 +67,7 @@ public class SoundManager : MonoBehaviour
     private void Awake() 
     {
         instance = this;
-        
+        audio_BG.ignoreListenerVolume = true;
     }
     //======================================
     void PlayAudio(AudioSource source, AudioClip audio) 

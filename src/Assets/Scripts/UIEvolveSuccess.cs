@@ -110,6 +110,7 @@ public class UIEvolveSuccess : MonoBehaviour
 
     public void CloseThis()
     {
-        this.gameObject.SetActive(false);
+        if (canClose)
+            this.gameObject.SetActive(false);
     }
 }

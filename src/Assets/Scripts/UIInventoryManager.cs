@@ -796,6 +796,7 @@ public class UIInventoryManager : MonoBehaviour
                     itemManager.SaveArmors();
                     itemManager.curArmor = new BaseItem(); // item id = 0
                     playerModelMenu.UpdateArmorSet();
+                    playerModelInven.UpdateArmorSet();
                 }
                 break;
 

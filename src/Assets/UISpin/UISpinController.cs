@@ -225,7 +225,6 @@ public class UISpinController : MonoBehaviour {
         if (PlayerProfile.GetCoin () >= priceCoin) {
             UpdateSpinPoint (1);
             MainMenuManager.instance.UpdateCoin (-priceCoin);
-            MainMenuManager.instance.PlayAudioButton ();
         } else {
             LoadingScene.instance.PopUp ("NOT ENOUGH COINS");
         }

@@ -209,7 +209,10 @@ public class UIShopManager : MonoBehaviour
         }
 
         if (!CheckSlotWhenBuy(packCoinChest[index].countChest + 2))
+        {
             popUp_fullSlot.SetActive(true);
+            return;
+        }
 
         curIndexCoinChest = index;
         isClickChestCoin = true;
@@ -356,7 +359,10 @@ public class UIShopManager : MonoBehaviour
             return;
         }
         if (!CheckSlotWhenBuy(packGemChest[index].countChest + 2))
+        {
             popUp_fullSlot.SetActive(true);
+            return;
+        }
 
         curIndexGemChest = index;
         isClickChestCoin = false;
@@ -423,7 +429,6 @@ public class UIShopManager : MonoBehaviour
                 prev = itemChances[i];
             }
         }
-        MainMenuManager.instance.PlayAudioOpenChest();
         StartCoroutine(ShowGemChestAnim(receivedItems));
 
         countChestOpened -= 1;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public class ClickButtonTurorial : Tutorial {
+public class ClickButtonTutorial : Tutorial {
 
     bool isClicked = false;
     public override void CheckIfHappening()

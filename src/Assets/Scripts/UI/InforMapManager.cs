@@ -48,6 +48,9 @@ public class InforMapManager : MonoBehaviour
         imgNamePanel.sprite = spriteNamePanel[GamePlayManager.curPanelSelectMap];
         imgNamePanel.SetNativeSize();
 
+        for (int i = 0; i < listImgEnemies.Length; i++)
+            listImgEnemies[i].gameObject.SetActive(false);
+
         int count = detail.listEnemies.Count - 1;
 
         int delt;

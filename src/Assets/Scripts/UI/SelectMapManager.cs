@@ -26,6 +26,7 @@ public class SelectMapManager : MonoBehaviour
     void UpdateUIMap()
     {
         int start = GamePlayManager.curPanelSelectMap * 15;
+        totalStar = 0;
 
 
         int end = (GamePlayManager.curPanelSelectMap + 1) * 15;
@@ -59,7 +60,7 @@ public class SelectMapManager : MonoBehaviour
                     maps[index].GetChild(3).gameObject.SetActive(true);
                     path[index].SetActive(true);
                     Transform star = maps[index].GetChild(3).GetChild(1);
-                    for (int j = 0; j < temp.star; j++)
+                    for (int j = 0; j < star.childCount; j++)
                         star.GetChild(j).gameObject.SetActive(false);
                     for (int j = 0; j < temp.star; j++)
                         star.GetChild(j).gameObject.SetActive(true);

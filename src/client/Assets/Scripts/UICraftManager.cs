@@ -833,7 +833,7 @@ public class UICraftManager : MonoBehaviour
     #region FUNCTION EVOLVE ITEM
     private void ShowItemEvolve()
     {
-        if (curItemEvolve.id != 0)
+        if (curItemEvolve.id != 0 && curItemEvolve.star < 5)
         {
             imgItemEvolve.SetActive(true);
             imgItemEvolve.transform.GetChild(0).GetComponent<Image>().sprite = PlayerProfile.GetItemIcon(curItemEvolve.avatar);
@@ -951,7 +951,7 @@ public class UICraftManager : MonoBehaviour
             totalRateReal = 100;
         }
         
-        int ran = Random.Range(1, 100);
+        int ran = Random.Range(1, 101);
         if (ran <= totalRateReal)
         {
             evolveSuccess = true;
@@ -1013,7 +1013,7 @@ public class UICraftManager : MonoBehaviour
             totalRateReal = 100;
         }
 
-        int ran = Random.Range(1, 100);
+        int ran = Random.Range(1, 101);
         if (ran <= totalRateReal)
         {
             EvolveSuccess();

@@ -31,6 +31,8 @@ public class LoadingScene : MonoBehaviour
             instance = this;
             DontDestroyOnLoad(gameObject);
         }
+        else if (instance != this)
+            Destroy(gameObject);
         StartCoroutine(InitFireBase());
     }
 

@@ -606,7 +606,7 @@ public static class PlayerProfile
                 string date = PlayerPrefs.GetString("last_day_play");
                 System.DateTime lastDate = System.Convert.ToDateTime(date);
                 System.DateTime curDate = UnbiasedTime.Instance.Now();
-                if (lastDate.Day != curDate.Day)
+                if (lastDate.Date != curDate.Date)
                 {
                     PlayerPrefs.SetInt("login_7_claimed", 0);
                     PlayerPrefs.SetString("last_day_play", UnbiasedTime.Instance.Now().ToString());

@@ -42,7 +42,7 @@ public class UILogin7Day : MonoBehaviour
 
         if(countLogin > 14)
         {
-            countLogin = countLogin % 7 + 7;
+            countLogin = (countLogin - 8) % 7 + 8;
         }
 
         SetTextLogin(countLogin);

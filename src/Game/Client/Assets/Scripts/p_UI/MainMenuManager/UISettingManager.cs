@@ -25,6 +25,7 @@ public class UISettingManager : MonoBehaviour
     {
         music.value = SoundManager.loudnessMusic;
         sound.value = SoundManager.loudnessSound;
+        sourceMusic.ignoreListenerVolume = true;
     }
 
     public void SetLoudnessMusic()
