@@ -41,8 +41,14 @@ public static class Commands
                     {
                         // held for that much time, as `wait` runs it
                         Input.HoldKey(key);
-                        Engine.Run(float.Parse(words[2], CultureInfo.InvariantCulture));
-                        Input.ReleaseKey(key);
+                        try
+                        {
+                            Engine.Run(float.Parse(words[2], CultureInfo.InvariantCulture));
+                        }
+                        finally
+                        {
+                            Input.ReleaseKey(key);
+                        }
                     }
                     return "ok";
                 case "wait":

@@ -117,13 +117,12 @@ public static class GameData
         GameObject body = Wire.Go("Body", go.transform);
         Wire.Go("Sprite", body.transform).AddComponent<SpriteRenderer>();
         go.AddComponent<Rigidbody>();
-        go.AddComponent<Collider>().isTrigger = true;
+        go.AddComponent<BoxCollider>().isTrigger = true;
         Item item = go.AddComponent<Item>();
         item.id = type * 100 + color * 10 + star;
         item.type = type;
         item.color = color;
-        item.imageInventory = new Sprite();
-        item.imageInventory.name = name;
+        item.imageInventory = Resources.Load<Sprite>(name);
         item.name = ColorNames[color] + " " + ItemTypes[type - 1].ToUpper();
         item.star = star;
         item.rateUpgradeReal = new float[] { 90, 70, 50, 30, 10 };

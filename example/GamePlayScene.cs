@@ -136,9 +136,9 @@ public static class GamePlayScene
         return go;
     }
 
-    static Collider Box(GameObject go, Vector3 size, Vector3 center, bool trigger)
+    static BoxCollider Box(GameObject go, Vector3 size, Vector3 center, bool trigger)
     {
-        Collider box = go.AddComponent<Collider>();
+        BoxCollider box = go.AddComponent<BoxCollider>();
         box.size = size;
         box.center = center;
         box.isTrigger = trigger;
@@ -185,8 +185,7 @@ public static class GamePlayScene
         go.AddComponent<AudioSource>();
         Entity entity = go.AddComponent<Entity>();
         entity.scaleDamage = entity.scaleHP = entity.scaleSpeed = entity.scaleArmor = entity.scaleCoin = entity.scaleSoul = 1;
-        entity.image = new Sprite();
-        entity.image.name = name;
+        entity.image = Resources.Load<Sprite>(name);
         Scenes.Label(go, name.ToUpper());
         return go;
     }

@@ -86,7 +86,8 @@ public static class Wire
             GameObject go = Go(name, parent);
             return t == typeof(Transform) ? go.transform : go.AddComponent(t);
         }
-        UnityEngine.Object o = (UnityEngine.Object)Activator.CreateInstance(t);
+        // as the editor loads an asset, also of a type with no public constructor (Sprite)
+        UnityEngine.Object o = (UnityEngine.Object)Activator.CreateInstance(t, true);
         o.name = name;
         return o;
     }

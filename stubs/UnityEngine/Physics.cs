@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: plain physics run in the fixed steps. A Rigidbody integrates its velocity (with
-// gravity when useGravity); colliders are boxes (transform.position + center, size * |localScale|, rotation
+// gravity when useGravity); colliders are BoxColliders (transform.position + center, size * |localScale|, rotation
 // ignored, touching counts). When two active colliders start to overlap: OnTriggerEnter(other) if either is a
 // trigger, else OnCollisionEnter(collision), to the components of both GameObjects (colliders on one Rigidbody,
 // on their objects or a parent, never meet; no Rigidbody is required otherwise). There is no collision
@@ -39,10 +39,14 @@ namespace UnityEngine
         }
     }
 
-    public class Collider : Component
+    public abstract class Collider : Component
     {
         public bool enabled = true;
         public bool isTrigger;
+    }
+
+    public class BoxCollider : Collider
+    {
         public Vector3 center;
         public Vector3 size = Vector3.one;
     }
@@ -99,10 +103,11 @@ namespace UnityEngine
             Rigidbody[] body = new Rigidbody[n];
             for (int i = 0; i < n; i++)
             {
-                Transform t = live[i].transform;
+                BoxCollider box = (BoxCollider)live[i];
+                Transform t = box.transform;
                 Vector3 s = t.localScale;
-                Vector3 c = t.position + new Vector3(live[i].center.x * s.x, live[i].center.y * s.y, live[i].center.z * s.z);
-                Vector3 h = new Vector3(Math.Abs(live[i].size.x * s.x), Math.Abs(live[i].size.y * s.y), Math.Abs(live[i].size.z * s.z)) * 0.5f;
+                Vector3 c = t.position + new Vector3(box.center.x * s.x, box.center.y * s.y, box.center.z * s.z);
+                Vector3 h = new Vector3(Math.Abs(box.size.x * s.x), Math.Abs(box.size.y * s.y), Math.Abs(box.size.z * s.z)) * 0.5f;
                 min[i] = c - h;
                 max[i] = c + h;
                 body[i] = Body(live[i]);

@@ -27,6 +27,10 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
+        // as in Unity, no public constructor: a sprite comes from an asset (Resources.Load)
+        internal Sprite()
+        {
+        }
     }
 
     public class Shader
