@@ -146,7 +146,7 @@ public class UIInventoryManager : MonoBehaviour
         {
             uiMain.localScale = new Vector3(0.95f, 0.9f, 1f);
             uiMain.GetComponent<RectTransform>().localPosition = new Vector3(0, -7f, 0f);
-            uiBack.GetComponent<RectTransform>().anchoredPosition = (Vector3)new Vector2(120f, -75f);
+            uiBack.GetComponent<RectTransform>().anchoredPosition = new Vector2(120f, -75f);
         }
     }
 

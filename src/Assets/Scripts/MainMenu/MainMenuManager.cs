@@ -192,8 +192,7 @@ public class MainMenuManager : MonoBehaviour
     }
     public void SetUICoin()
     {
-        int _coin = PlayerProfile.GetCoin();
-        txtCoin.text = Hash.Convert(_coin.ToString());
+        txtCoin.text = Hash.Convert(PlayerProfile.GetCoin().ToString());
         ShowRedDotSkill();
     }
     public void UpdateCoin(int amount)
@@ -226,13 +225,11 @@ public class MainMenuManager : MonoBehaviour
     }
     public void SetUIGem()
     {
-        int _gem = PlayerProfile.GetGem();
-        txtGem.text = Hash.Convert(_gem.ToString()) + "";
+        txtGem.text = Hash.Convert(PlayerProfile.GetGem().ToString()) + "";
     }
     public void SetUIStamina()
     {
-        int _stamina = PlayerProfile.GetStamina();
-        txtStamina.text = _stamina.ToString() + "/100";
+        txtStamina.text = PlayerProfile.GetStamina().ToString() + "/100";
     }
     public void CommingSoon()
     {
@@ -408,8 +405,8 @@ public static class Notification
     try { dateTimeStart = Convert.ToDateTime(UnityEngine.PlayerPrefs.GetString("chest_free_timecd")); }
     catch (Exception) { dateTimeStart = DateTime.UtcNow; }
     var timeEnd = DateTime.UtcNow;
-    int timeStart = (int)(timeEnd - dateTimeStart).TotalSeconds;
-    int timeRemain = UnityEngine.PlayerPrefs.GetInt("chest_free_timeremain") - timeStart;
+    int elapsedSeconds = (int)(timeEnd - dateTimeStart).TotalSeconds;
+    int timeRemain = UnityEngine.PlayerPrefs.GetInt("chest_free_timeremain") - elapsedSeconds;
     if (timeRemain > 0) NotifiCustom(5, timeRemain);
   }
   public static void NotifiCustom(int index, int timeSeconds)

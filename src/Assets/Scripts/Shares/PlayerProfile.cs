@@ -64,8 +64,7 @@ public static class PlayerProfile
     #region get load item mau
     public static Sprite GetItemIcon(string name)
     {
-        Sprite itemIcon = Resources.Load<Sprite>("ItemIcon/" + name);
-        return itemIcon;
+        return Resources.Load<Sprite>("ItemIcon/" + name);
     }
     #endregion
 

@@ -233,8 +233,7 @@ public class ListMap
         listMaps = new List<Map>();
         for (int i = 0; i < size; i++)
         {
-            Map temp = new Map(i, 2, 0);
-            listMaps.Add(temp);
+            listMaps.Add(new Map(i, 2, 0));
         }
         listMaps[0].state = 1;
     }

@@ -58,9 +58,8 @@ public class PlayerManager : MonoBehaviour {
     }
 
     public void DamagedByAttack (float damage) {
-        bool flag = !control.playerState.In(PlayerState.Dash, PlayerState.KnockUp, 
-        PlayerState.KnockDown, PlayerState.Death, PlayerState.Skill);
-        if (flag) {
+        if (!control.playerState.In(PlayerState.Dash, PlayerState.KnockUp, 
+        PlayerState.KnockDown, PlayerState.Death, PlayerState.Skill)) {
             float dmg = CaculateDamageRecived(damage);
             if (dmg > 0) {
                 UpdateHealth(dmg);
@@ -84,9 +83,8 @@ public class PlayerManager : MonoBehaviour {
     }
 
     public void DamagedBySkill (float damage) {
-        bool flag = !control.playerState.In(PlayerState.Dash, PlayerState.KnockUp, 
-        PlayerState.KnockDown, PlayerState.Death, PlayerState.Skill);
-        if (flag) {
+        if (!control.playerState.In(PlayerState.Dash, PlayerState.KnockUp, 
+        PlayerState.KnockDown, PlayerState.Death, PlayerState.Skill)) {
             float dmg = CaculateDamageRecived(damage);
             if (dmg > 0) {
                 UpdateHealth(dmg);
@@ -101,9 +99,8 @@ public class PlayerManager : MonoBehaviour {
     }
 
     public void DamagedBySilk (float damage, float timeBinding) {
-        bool flag = !control.playerState.In(PlayerState.Dash, PlayerState.KnockUp, 
-        PlayerState.KnockDown, PlayerState.Death, PlayerState.Skill);
-        if (flag) {
+        if (!control.playerState.In(PlayerState.Dash, PlayerState.KnockUp, 
+        PlayerState.KnockDown, PlayerState.Death, PlayerState.Skill)) {
             float dmg = CaculateDamageRecived(damage);
             if (dmg > 0) {
                 UpdateHealth(dmg);
@@ -117,9 +114,8 @@ public class PlayerManager : MonoBehaviour {
     }
 
     public void DamagedByDashBoss (float damage) {
-        bool flag = !control.playerState.In(PlayerState.Dash, PlayerState.KnockUp, 
-        PlayerState.KnockDown, PlayerState.Death, PlayerState.Skill);
-        if (flag) {
+        if (!control.playerState.In(PlayerState.Dash, PlayerState.KnockUp, 
+        PlayerState.KnockDown, PlayerState.Death, PlayerState.Skill)) {
             float dmg = CaculateDamageRecived(damage);
             if (dmg > 0) {
                 UpdateHealth(dmg);
@@ -135,9 +131,8 @@ public class PlayerManager : MonoBehaviour {
     }
 
     public void DamagedByAttackBoss (float damage) {
-        bool flag = !control.playerState.In(PlayerState.Dash, PlayerState.KnockUp, 
-        PlayerState.KnockDown, PlayerState.Death, PlayerState.Skill);
-        if (flag) {
+        if (!control.playerState.In(PlayerState.Dash, PlayerState.KnockUp, 
+        PlayerState.KnockDown, PlayerState.Death, PlayerState.Skill)) {
             float dmg = CaculateDamageRecived(damage);
             if (dmg > 0) {
                 UpdateHealth(dmg);
@@ -151,9 +146,8 @@ public class PlayerManager : MonoBehaviour {
     }
 
     public void DamagedBySkillBoss (float damage) {
-        bool flag = !control.playerState.In(PlayerState.Dash, PlayerState.KnockUp, 
-        PlayerState.KnockDown, PlayerState.Death, PlayerState.Skill);
-        if (flag) {
+        if (!control.playerState.In(PlayerState.Dash, PlayerState.KnockUp, 
+        PlayerState.KnockDown, PlayerState.Death, PlayerState.Skill)) {
             float dmg = CaculateDamageRecived(damage);
             if (dmg > 0) {
                 UpdateHealth(dmg);

@@ -139,14 +139,13 @@ public class UIRewardManager : MonoBehaviour
             case 0:
                 MainMenuManager.instance.UpdateCoin(videoRewards[index].value);
                 int coin = UnityEngine.Random.Range(10, 50);
-                coin *= (int)(100f * (1f + (float)PlayerStats.playerData.level * 0.1f));
+                coin *= (int)(100f * (1f + PlayerStats.playerData.level * 0.1f));
                 videoRewards[0].value = coin;
                 break;
 
             case 1:
                 MainMenuManager.instance.UpdateGem(videoRewards[index].value);
-                int value = UnityEngine.Random.Range(5, 10);
-                videoRewards[1].value = value;
+                videoRewards[1].value = UnityEngine.Random.Range(5, 10);
                 break;
 
             case 2:

@@ -702,19 +702,16 @@ public class ItemsManager : MonoBehaviour
     }
     public BaseItem GetSelectedArmor()
     {
-        var item = listArmors.GetSelectedArmor();
-        return item;
+        return listArmors.GetSelectedArmor();
     }
     public BaseItem GetSelectedRing()
     {
-        var item = listRings.GetSelectedRing();
-        return item;
+        return listRings.GetSelectedRing();
     }
 
     public BaseItem GetSelectedPendant()
     {
-        var item = listPendants.GetSelectedPendant();
-        return item;
+        return listPendants.GetSelectedPendant();
     }
 
     #endregion

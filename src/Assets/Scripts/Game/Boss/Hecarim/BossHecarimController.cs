@@ -348,8 +348,7 @@ public class BossHecarimController : PoolObject
             }
             else
             {
-                int random = Random.Range(1,11);
-                if(random >= 5)
+                if(Random.Range(1,11) >= 5)
                 {
                     rageState = RageState.Skill;
                     IncreasePower();
@@ -529,8 +528,8 @@ public class BossHecarimController : PoolObject
         moveSpeed = data.moveSpeed * scaleSpeed;
         curMoveSpeed = moveSpeed;
         RandomTimeBorn();   
-        coinReward = (int)((float)data.coinReward * entity.scaleCoin);   
-        soulReward = (int)((float)data.soulReward * entity.scaleSoul);   
+        coinReward = (int)(data.coinReward * entity.scaleCoin);   
+        soulReward = (int)(data.soulReward * entity.scaleSoul);   
         scaleSoul = entity.scaleSoul;
         scaleHP = entity.scaleHP;
         scaleDamage = entity.scaleDamage;
