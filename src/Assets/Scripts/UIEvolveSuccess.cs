@@ -70,19 +70,19 @@ public class UIEvolveSuccess : MonoBehaviour
         txtNameValue.text = ConstManager.DATA_DES_VALUE_MAIN[item.typeItem - 1] + ".";
         switch (item.typeItem)
         {
-            case 1:
+            case ConstManager.KIND_SWORD:
                 txtValueBefore.text = (item.damage - item.valueUpgrade) + "";
                 txtValueAfter.text = item.damage + "";
                 break;
-            case 2:
+            case ConstManager.KIND_ARMOR:
                 txtValueBefore.text = (item.armor - item.valueUpgrade) + "";
                 txtValueAfter.text = item.armor + "";
                 break;
-            case 3:
+            case ConstManager.KIND_RING:
                 txtValueBefore.text = (item.perRateCrit - item.valueUpgrade) + "%";
                 txtValueAfter.text = item.perRateCrit + "%";
                 break;
-            case 4:
+            case ConstManager.KIND_PENDANT:
                 txtValueBefore.text = "+" + (item.perIncHealth - item.valueUpgrade) + "%";
                 txtValueAfter.text = "+" + item.perIncHealth + "%";
                 break;

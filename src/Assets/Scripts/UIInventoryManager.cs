@@ -33,7 +33,7 @@ public class UIInventoryManager : MonoBehaviour
     [SerializeField] private Text txtCritRate;
     [SerializeField] private Text txtCritDamage;
     [SerializeField] private Transform[] listUISelectedItem;
-    private int curIndexTypeInventory = 5;
+    private int curIndexTypeInventory = ConstManager.KIND_EVERYTHING;
 
     // IVENTORY
     [Header("IVENTORY")]
@@ -379,31 +379,31 @@ public class UIInventoryManager : MonoBehaviour
 
         switch (index)
         {
-            case 1:
+            case ConstManager.KIND_SWORD:
                 {
                     ShowListItemDetail(itemManager.listSwords.listSwords);
                 }
                 break;
 
-            case 2:
+            case ConstManager.KIND_ARMOR:
                 {
                     ShowListItemDetail(itemManager.listArmors.listArmors);
                 }
                 break;
 
-            case 3:
+            case ConstManager.KIND_RING:
                 {
                     ShowListItemDetail(itemManager.listRings.listRings);
                 }
                 break;
 
-            case 4:
+            case ConstManager.KIND_PENDANT:
                 {
                     ShowListItemDetail(itemManager.listPendants.listPendants);
                 }
                 break;
 
-            case 5:
+            case ConstManager.KIND_EVERYTHING:
                 {
                     ShowListEventoryAll();
                 }
@@ -495,7 +495,7 @@ public class UIInventoryManager : MonoBehaviour
 
             switch (item.typeItem)
             {
-                case 1:
+                case ConstManager.KIND_SWORD:
                     {
                         itemValueBase.text = "ATTACK  <color=white><size=60>" + item.damage + "</size></color>";
 
@@ -503,7 +503,7 @@ public class UIInventoryManager : MonoBehaviour
                     }
                     break;
 
-                case 2:
+                case ConstManager.KIND_ARMOR:
                     {
                         itemValueBase.text = "ARMOR  <color=white><size=60>" + item.armor + "</size></color>";
 
@@ -511,7 +511,7 @@ public class UIInventoryManager : MonoBehaviour
                     }
                     break;
 
-                case 3:
+                case ConstManager.KIND_RING:
                     {
                         itemValueBase.text = "CRIT RATE  <color=white><size=60>" + item.perRateCrit + "%</size></color>";
 
@@ -519,7 +519,7 @@ public class UIInventoryManager : MonoBehaviour
                     }
                     break;
 
-                case 4:
+                case ConstManager.KIND_PENDANT:
                     {
                         itemValueBase.text = "HP <color=white><size=60>+" + item.perIncHealth + "%</size></color>";
 
@@ -565,25 +565,25 @@ public class UIInventoryManager : MonoBehaviour
 
             switch (item.typeItem)
             {
-                case 1:
+                case ConstManager.KIND_SWORD:
                     {
                         itemValueBase2.text = "ATTACK  <color=white><size=60>" + item.damage + "</size></color>";
                     }
                     break;
 
-                case 2:
+                case ConstManager.KIND_ARMOR:
                     {
                         itemValueBase2.text = "ARMOR  <color=white><size=60>" + item.armor + "</size></color>";
                     }
                     break;
 
-                case 3:
+                case ConstManager.KIND_RING:
                     {
                         itemValueBase2.text = "CRIT RATE  <color=white><size=60>" + item.perRateCrit + "%</size></color>";
                     }
                     break;
 
-                case 4:
+                case ConstManager.KIND_PENDANT:
                     {
                         itemValueBase2.text = "HP  <color=white><size=60>" + item.perIncHealth + "%</size></color>";
                     }
@@ -708,7 +708,7 @@ public class UIInventoryManager : MonoBehaviour
 
     public void ButtonEquipItem()
     {
-        if (curSelectedItemInventory.typeItem == 3) // ring
+        if (curSelectedItemInventory.typeItem == ConstManager.KIND_RING) // ring
         {
             if (!PlayerProfile.CheckOpenRing())
             {
@@ -716,7 +716,7 @@ public class UIInventoryManager : MonoBehaviour
                 return;
             }
         }
-        else if (curSelectedItemInventory.typeItem == 4) // pendant
+        else if (curSelectedItemInventory.typeItem == ConstManager.KIND_PENDANT) // pendant
         {
             if (!PlayerProfile.CheckOpenPendant())
             {
@@ -729,7 +729,7 @@ public class UIInventoryManager : MonoBehaviour
 
         switch (curSelectedItemInventory.typeItem)
         {
-            case 1:
+            case ConstManager.KIND_SWORD:
                 {
                     // reset before selected
                     itemManager.curSword.isSelect = false;
@@ -741,7 +741,7 @@ public class UIInventoryManager : MonoBehaviour
                 }
                 break;
 
-            case 2:
+            case ConstManager.KIND_ARMOR:
                 {
                     // reset before selected
                     itemManager.curArmor.isSelect = false;
@@ -752,7 +752,7 @@ public class UIInventoryManager : MonoBehaviour
                 }
                 break;
 
-            case 3:
+            case ConstManager.KIND_RING:
                 {
                     // reset before selected
                     itemManager.curRing.isSelect = false;
@@ -761,7 +761,7 @@ public class UIInventoryManager : MonoBehaviour
                 }
                 break;
 
-            case 4:
+            case ConstManager.KIND_PENDANT:
                 {
                     // reset before selected
                     itemManager.curPendant.isSelect = false;
@@ -780,7 +780,7 @@ public class UIInventoryManager : MonoBehaviour
 
     public void ButtonUnEquipItem()
     {
-        if (curSelectedItemCharacter.typeItem == 1)
+        if (curSelectedItemCharacter.typeItem == ConstManager.KIND_SWORD)
         {
             //Notification: Can't remove sword!
             LoadingScene.instance.PopUp("CURRENTLY UNABLE TO REMOVE THIS EQUIPMENT");
@@ -791,7 +791,7 @@ public class UIInventoryManager : MonoBehaviour
 
         switch (curSelectedItemCharacter.typeItem)
         {
-            case 2:
+            case ConstManager.KIND_ARMOR:
                 {
                     itemManager.SaveArmors();
                     itemManager.curArmor = new BaseItem(); // item id = 0
@@ -800,7 +800,7 @@ public class UIInventoryManager : MonoBehaviour
                 }
                 break;
 
-            case 3:
+            case ConstManager.KIND_RING:
                 {
                     itemManager.SaveRings();
                     itemManager.curRing = new BaseItem();
@@ -808,7 +808,7 @@ public class UIInventoryManager : MonoBehaviour
                 }
                 break;
 
-            case 4:
+            case ConstManager.KIND_PENDANT:
                 {
                     itemManager.SavePendants();
                     itemManager.curPendant = new BaseItem();
@@ -836,28 +836,28 @@ public class UIInventoryManager : MonoBehaviour
 
         switch (curSelectedItemInventory.typeItem)
         {
-            case 1:
+            case ConstManager.KIND_SWORD:
                 {
                     itemManager.listSwords.listSwords.Remove(curSelectedItemInventory);
                     itemManager.SaveSwords();
                 }
                 break;
 
-            case 2:
+            case ConstManager.KIND_ARMOR:
                 {
                     itemManager.listArmors.listArmors.Remove(curSelectedItemInventory);
                     itemManager.SaveArmors();
                 }
                 break;
 
-            case 3:
+            case ConstManager.KIND_RING:
                 {
                     itemManager.listRings.listRings.Remove(curSelectedItemInventory);
                     itemManager.SaveRings();
                 }
                 break;
 
-            case 4:
+            case ConstManager.KIND_PENDANT:
                 {
                     itemManager.listPendants.listPendants.Remove(curSelectedItemInventory);
                     itemManager.SavePendants();

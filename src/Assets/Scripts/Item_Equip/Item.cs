@@ -90,16 +90,16 @@ public class Item : MonoBehaviour
             {
                 switch (type)
                 {
-                case 1:
+                case ConstManager.KIND_SWORD:
                     ItemsManager.instance.AddSword(this);
                     break;
-                case 2:
+                case ConstManager.KIND_ARMOR:
                     ItemsManager.instance.AddArmor(this);
                     break;
-                case 3:
+                case ConstManager.KIND_RING:
                     ItemsManager.instance.AddRing(this);
                     break;
-                case 4:
+                case ConstManager.KIND_PENDANT:
                     ItemsManager.instance.AddPendant(this);
                     break;
                 }
