@@ -94,14 +94,14 @@ public class TapToStart : MonoBehaviour
         }
         else 
         {
-            string strTemp = inputName.text;
+            string playerName = inputName.text;
 
-            if(strTemp.Length>20)
+            if(playerName.Length>20)
             {
-                strTemp = strTemp.Substring(0, 20);
+                playerName = playerName.Substring(0, 20);
             }
 
-            PlayerPrefs.SetString("whatttt", strTemp);
+            PlayerPrefs.SetString("whatttt", playerName);
 
             LoadingScene.instance.LoadMainMenu();
         }

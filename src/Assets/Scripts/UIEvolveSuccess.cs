@@ -87,21 +87,21 @@ public class UIEvolveSuccess : MonoBehaviour
                 txtValueAfter.text = "+" + item.perIncHealth + "%";
                 break;
         }
-        int arrow = 0;
+        int countOption = 0;
         string exOption = string.Empty;
         for (int i = 0; i < item.options.Count; i++)
         {
             if (item.options[i].value != 0)
             {
                 exOption += item.options[i].name.ToUpper() + " " + item.options[i].value + item.options[i].unit.ToUpper() + "\n";
-                arrow++;
+                countOption++;
             }
         }
         for (int i = 0; i < 3; i++)
         {
             arrows.GetChild(i).gameObject.SetActive(false);
         }
-        for (int i = 0; i < arrow; i++)
+        for (int i = 0; i < countOption; i++)
         {
             arrows.GetChild(i).gameObject.SetActive(true);
         }

@@ -179,11 +179,11 @@ public class UIGamePlayManager : MonoBehaviour
         GameObject newGo = PoolManager.instance.ReuseActive(floatingText, new Vector3(pos.x, yHeight, -5), Quaternion.identity);
         if (newGo != null)
         {
-            Text f = (newGo.transform.GetChild(0)).GetComponent<Text>();
-            f.text = textPop;
-            f.color = color;
-            f.fontSize = size;
-            f.font = font;
+            Text txtFloating = (newGo.transform.GetChild(0)).GetComponent<Text>();
+            txtFloating.text = textPop;
+            txtFloating.color = color;
+            txtFloating.fontSize = size;
+            txtFloating.font = font;
             StartCoroutine(DestroyPopUp(newGo));
         }
     }
@@ -194,8 +194,8 @@ public class UIGamePlayManager : MonoBehaviour
         GameObject newGo = PoolManager.instance.ReuseActive(floatingTextCrit, new Vector3(pos.x, yHeight), Quaternion.identity);
         if (newGo != null)
         {
-            Text f = (newGo.transform.GetChild(0)).GetComponent<Text>();
-            f.text = textPop;
+            Text txtFloating = (newGo.transform.GetChild(0)).GetComponent<Text>();
+            txtFloating.text = textPop;
             StartCoroutine(DestroyPopUp(newGo));
         }
     }

@@ -250,16 +250,16 @@ public class UIInventoryManager : MonoBehaviour
         parent.GetChild(0).gameObject.SetActive(true);
         parent.GetChild(0).GetComponent<Image>().sprite = PlayerProfile.GetItemIcon(sprite);
 
-        Transform s5 = parent.GetChild(1);
+        Transform tranStar = parent.GetChild(1);
 
         for (int i = 0; i < 5; i++)
         {
-            s5.GetChild(i).gameObject.SetActive(false);
+            tranStar.GetChild(i).gameObject.SetActive(false);
         }
 
         for (int i = 0; i < star; i++)
         {
-            s5.GetChild(i).gameObject.SetActive(true);
+            tranStar.GetChild(i).gameObject.SetActive(true);
         }
     }
 
@@ -267,11 +267,11 @@ public class UIInventoryManager : MonoBehaviour
     {
         parent.GetChild(0).gameObject.SetActive(false);
 
-        Transform s5 = parent.GetChild(1);
+        Transform tranStar = parent.GetChild(1);
 
         for (int i = 0; i < 5; i++)
         {
-            s5.GetChild(i).gameObject.SetActive(false);
+            tranStar.GetChild(i).gameObject.SetActive(false);
         }
     }
 
@@ -339,16 +339,16 @@ public class UIInventoryManager : MonoBehaviour
                 listSlots[visibles].GetChild(0).gameObject.SetActive(true);
                 listSlots[visibles].GetChild(0).GetComponent<Image>().sprite = PlayerProfile.GetItemIcon(item.avatar);
 
-                Transform s5 = listSlots[visibles].GetChild(1);
-                s5.gameObject.SetActive(true);
+                Transform tranStar = listSlots[visibles].GetChild(1);
+                tranStar.gameObject.SetActive(true);
                 for (int j = 0; j < 5; j++)
                 {
-                    s5.GetChild(j).gameObject.SetActive(false);
+                    tranStar.GetChild(j).gameObject.SetActive(false);
                 }
 
                 for (int j = 0; j < item.star; j++)
                 {
-                    s5.GetChild(j).gameObject.SetActive(true);
+                    tranStar.GetChild(j).gameObject.SetActive(true);
                 }
 
                 listSlots[visibles].GetChild(2).gameObject.SetActive(item.isNewItem);
@@ -432,15 +432,15 @@ public class UIInventoryManager : MonoBehaviour
 
                 listSlots[visibles].GetChild(1).gameObject.SetActive(true);
                 
-                Transform s5 = listSlots[visibles].GetChild(1);
+                Transform tranStar = listSlots[visibles].GetChild(1);
                 for (int j = 0; j < 5; j++)
                 {
-                    s5.GetChild(j).gameObject.SetActive(false);
+                    tranStar.GetChild(j).gameObject.SetActive(false);
                 }
 
                 for (int j = 0; j < item.star; j++)
                 {
-                    s5.GetChild(j).gameObject.SetActive(true);
+                    tranStar.GetChild(j).gameObject.SetActive(true);
                 }
 
                 listSlots[visibles].GetChild(2).gameObject.SetActive(item.isNewItem);
@@ -471,16 +471,16 @@ public class UIInventoryManager : MonoBehaviour
 
             buttonLock.SetActive(curSelectedItemInventory.isLocked);
 
-            Transform ultilities = avatar.GetChild(1);
+            Transform tranStar = avatar.GetChild(1);
 
             for (int i = 0; i < 5; i++)
             {
-                ultilities.GetChild(i).gameObject.SetActive(false);
+                tranStar.GetChild(i).gameObject.SetActive(false);
             }
 
             for (int i = 0; i < item.star; i++)
             {
-                ultilities.GetChild(i).gameObject.SetActive(true);
+                tranStar.GetChild(i).gameObject.SetActive(true);
             }
 
             itemName.text = item.name + "";
@@ -548,16 +548,16 @@ public class UIInventoryManager : MonoBehaviour
 
             buttonLock2.SetActive(curSelectedItemCharacter.isLocked);
 
-            Transform ultilities = avatar2.GetChild(1);
+            Transform tranStar = avatar2.GetChild(1);
 
             for (int i = 0; i < 5; i++)
             {
-                ultilities.GetChild(i).gameObject.SetActive(false);
+                tranStar.GetChild(i).gameObject.SetActive(false);
             }
 
             for (int i = 0; i < item.star; i++)
             {
-                ultilities.GetChild(i).gameObject.SetActive(true);
+                tranStar.GetChild(i).gameObject.SetActive(true);
             }
 
             itemName2.text = item.name + "";

@@ -100,13 +100,13 @@ public class UISpinController : MonoBehaviour {
 
     void RandomReward () {
         float rateRandom = UnityEngine.Random.Range (1, totalRateReward + 1);
-        float rateJoin = 0;
+        float prevRate = 0;
         for (int i = 0; i < 12; i++) {
-            if (rateRandom > rateJoin && rateRandom <= rateRewardRandom[i]) {
+            if (rateRandom > prevRate && rateRandom <= rateRewardRandom[i]) {
                 typeReward = i;
                 break;
             }
-            rateJoin = rateRewardRandom[i];
+            prevRate = rateRewardRandom[i];
         }
     }
 

@@ -12,10 +12,10 @@ public class ListArmor
     }
 
     // Add armor
-    public void AddArmor(BaseItem sword)
+    public void AddArmor(BaseItem armor)
     {
         
-        listArmors.Add(sword);
+        listArmors.Add(armor);
     }
 
     // Return armor being selected

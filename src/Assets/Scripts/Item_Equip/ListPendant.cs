@@ -12,10 +12,10 @@ public class ListPendant
     }
 
     // Add pendant
-    public void AddPendant(BaseItem sword)
+    public void AddPendant(BaseItem pendant)
     {
         
-        listPendants.Add(sword);
+        listPendants.Add(pendant);
     }
 
     // Return pendant being selected

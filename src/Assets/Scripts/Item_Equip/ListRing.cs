@@ -12,10 +12,10 @@ public class ListRing
     }
 
     // Add ring
-    public void AddRing(BaseItem sword)
+    public void AddRing(BaseItem ring)
     {
         
-        listRings.Add(sword);
+        listRings.Add(ring);
     }
 
     // Return ring being selected

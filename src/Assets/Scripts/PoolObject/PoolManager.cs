@@ -57,10 +57,10 @@ public class PoolManager : MonoBehaviour {
             holder.transform.parent = transform;
             for (int i = 0; i < poolSize; i++)
             {
-                GameObject gameObject = Instantiate(prefab);
-                gameObject.SetActive(false);
-                poolDictionary[poolKey].Add(gameObject);
-                gameObject.transform.parent = holder.transform;
+                GameObject go = Instantiate(prefab);
+                go.SetActive(false);
+                poolDictionary[poolKey].Add(go);
+                go.transform.parent = holder.transform;
             }
 
         }
@@ -77,10 +77,10 @@ public class PoolManager : MonoBehaviour {
             holder.transform.parent = canvas;
             for (int i = 0; i < poolSize; i++)
             {
-                GameObject gameObject = Instantiate(prefab, canvas);
-                gameObject.SetActive(false);
-                poolDictionary[poolKey].Add(gameObject);
-                gameObject.transform.parent = holder.transform;
+                GameObject go = Instantiate(prefab, canvas);
+                go.SetActive(false);
+                poolDictionary[poolKey].Add(go);
+                go.transform.parent = holder.transform;
             }
 
         }
@@ -124,10 +124,10 @@ public class PoolManager : MonoBehaviour {
     #region more method
     public GameObject ReuseActive(GameObject prefab, Vector3 position, Quaternion rotation)
     {
-        int k = prefab.GetInstanceID();
-        if (poolDictionary.ContainsKey(k))
+        int poolKey = prefab.GetInstanceID();
+        if (poolDictionary.ContainsKey(poolKey))
         {
-            List<GameObject> gameObjects = poolDictionary[k];
+            List<GameObject> gameObjects = poolDictionary[poolKey];
             for (int i = 0; i < gameObjects.Count; i++)
             {
                 if (!gameObjects[i].gameObject.activeSelf)
@@ -147,11 +147,11 @@ public class PoolManager : MonoBehaviour {
     }
     public GameObject ReuseActive(GameObject prefab)
     {
-        int k = prefab.GetInstanceID();
-        if (poolDictionary.ContainsKey(k))
+        int poolKey = prefab.GetInstanceID();
+        if (poolDictionary.ContainsKey(poolKey))
         {
             
-            List<GameObject> gameObjects = poolDictionary[k];
+            List<GameObject> gameObjects = poolDictionary[poolKey];
             for (int i = 0; i < gameObjects.Count; i++)
             {
                 if (!gameObjects[i].gameObject.activeSelf)
@@ -170,10 +170,10 @@ public class PoolManager : MonoBehaviour {
 
     public GameObject ReuseNotActive(GameObject prefab, Vector3 position, Quaternion rotation)
     {
-        int k = prefab.GetInstanceID();
-        if (poolDictionary.ContainsKey(k))
+        int poolKey = prefab.GetInstanceID();
+        if (poolDictionary.ContainsKey(poolKey))
         {
-            List<GameObject> gameObjects = poolDictionary[k];
+            List<GameObject> gameObjects = poolDictionary[poolKey];
             for (int i = 0; i < gameObjects.Count; i++)
             {
                 if (!gameObjects[i].gameObject.activeSelf)
@@ -185,7 +185,7 @@ public class PoolManager : MonoBehaviour {
             }
             GameObject go = Instantiate(prefab, position, rotation);
             go.SetActive(false);
-            poolDictionary[k].Add(go);
+            poolDictionary[poolKey].Add(go);
             return go;
         }
         else

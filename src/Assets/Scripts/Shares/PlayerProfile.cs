@@ -98,37 +98,37 @@ public static class PlayerProfile
     #region add exp + coin + gem + stamina
     public static void AddCoin(int amount)
     {
-        int c = Hash.De(PlayerPrefs.GetInt("system32"));
-        c += amount;
-        PlayerPrefs.SetInt("system32", Hash.En(c));
-        FireBaseControl.SetUserProperties("coin_remain", c + string.Empty);
+        int coin = Hash.De(PlayerPrefs.GetInt("system32"));
+        coin += amount;
+        PlayerPrefs.SetInt("system32", Hash.En(coin));
+        FireBaseControl.SetUserProperties("coin_remain", coin + string.Empty);
     }
     public static void AddGem(int amount)
     {
-        int g = Hash.De(PlayerPrefs.GetInt("iphone6s"));
-        g += amount;
-        PlayerPrefs.SetInt("iphone6s", Hash.En(g));
-        FireBaseControl.SetUserProperties("gem_remain", g + string.Empty);
+        int gem = Hash.De(PlayerPrefs.GetInt("iphone6s"));
+        gem += amount;
+        PlayerPrefs.SetInt("iphone6s", Hash.En(gem));
+        FireBaseControl.SetUserProperties("gem_remain", gem + string.Empty);
     }
     public static void AddStamina(int amount)
     {
-        int s = Hash.De(PlayerPrefs.GetInt("staminasdasfd"));
-        s += amount;
-        if (s > 100) { s = 100; }
-        PlayerPrefs.SetInt("staminasdasfd", Hash.En(s));
+        int stamina = Hash.De(PlayerPrefs.GetInt("staminasdasfd"));
+        stamina += amount;
+        if (stamina > 100) { stamina = 100; }
+        PlayerPrefs.SetInt("staminasdasfd", Hash.En(stamina));
     }
     public static void AddSkillPoint(int amount)
     {
-        int s = Hash.De(PlayerPrefs.GetInt("deadscreen"));
-        s += amount;
-        PlayerPrefs.SetInt("deadscreen", Hash.En(s));
+        int skillPoint = Hash.De(PlayerPrefs.GetInt("deadscreen"));
+        skillPoint += amount;
+        PlayerPrefs.SetInt("deadscreen", Hash.En(skillPoint));
     }
 
     public static void AddSpinPoint(int amount)
     {
-        int s = Hash.De(PlayerPrefs.GetInt("spinasss"));
-        s += amount;
-        PlayerPrefs.SetInt("spinasss", Hash.En(s));
+        int spinPoint = Hash.De(PlayerPrefs.GetInt("spinasss"));
+        spinPoint += amount;
+        PlayerPrefs.SetInt("spinasss", Hash.En(spinPoint));
     }
     #endregion
 
@@ -165,10 +165,10 @@ public static class PlayerProfile
     #region check canupgrade skill
     public static bool CheckCanUpgradeSkill()
     {
-        int s = GetSkillPoint();
+        int skillPoint = GetSkillPoint();
         for (int i = 0; i < 4; i++)
         {
-            if (s >= listSkills.listSkills[i].pointUpgrade && listSkills.listSkills[i].level < PlayerStats.playerData.level)
+            if (skillPoint >= listSkills.listSkills[i].pointUpgrade && listSkills.listSkills[i].level < PlayerStats.playerData.level)
             {
                 return true;
             }
@@ -180,11 +180,11 @@ public static class PlayerProfile
     #region check canupgrade passive
     public static bool CheckCanUpgradePassive()
     {
-        int c = GetCoin();
+        int coin = GetCoin();
         for (int i = 0; i < 3; i++)
         {
             int needCoin = MainMenuManager.instance.passiveData.listPassiveUpgrade[i].level[listPassives.listPassives[i].level - 1];
-            if (c >= needCoin && listPassives.listPassives[i].level < PlayerStats.playerData.level)
+            if (coin >= needCoin && listPassives.listPassives[i].level < PlayerStats.playerData.level)
             {
                 return true;
             }
@@ -460,8 +460,8 @@ public static class PlayerProfile
     public static void UpdateFBLifeTime(string eventName)
     {
         int fbLifeTime = PlayerPrefs.GetInt("life_time");
-        int curtime = (int)Mathf.Ceil((Time.time - TapToStart.timeStartPlay) / 60f);
-        fbLifeTime += curtime;
+        int minutesPlayed = (int)Mathf.Ceil((Time.time - TapToStart.timeStartPlay) / 60f);
+        fbLifeTime += minutesPlayed;
         PlayerPrefs.SetInt("life_time", fbLifeTime);
         FireBaseControl.SetUserProperties("life_time", fbLifeTime + string.Empty);
         FireBaseControl.LogEvent(eventName);
@@ -563,9 +563,9 @@ public static class PlayerProfile
     }
     public static void AddSlotInventory(int amount)
     {
-        int s = Hash.De(PlayerPrefs.GetInt("slotasgfd"));
-        s += amount;
-        PlayerPrefs.SetInt("slotasgfd", Hash.En(s));
+        int slot = Hash.De(PlayerPrefs.GetInt("slotasgfd"));
+        slot += amount;
+        PlayerPrefs.SetInt("slotasgfd", Hash.En(slot));
     }
     public static void AddSlotInventoryAll()
     {

@@ -51,24 +51,24 @@ public class InforMapManager : MonoBehaviour
         for (int i = 0; i < listImgEnemies.Length; i++)
             listImgEnemies[i].gameObject.SetActive(false);
 
-        int count = detail.listEnemies.Count - 1;
+        int lastIndex = detail.listEnemies.Count - 1;
 
-        int delt;
+        int countShow;
 
         if (detail.listEnemies.Count < 5)
         {
-            delt = detail.listEnemies.Count;
+            countShow = detail.listEnemies.Count;
         }
         else
         {
-            delt = 5;
+            countShow = 5;
         }
 
-        for (int i = 0; i < delt; i++)
+        for (int i = 0; i < countShow; i++)
         {
             listImgEnemies[i].gameObject.SetActive(true);
 
-            listImgEnemies[i].sprite = detail.listEnemies[count - i].GetComponent<Entity>().image;
+            listImgEnemies[i].sprite = detail.listEnemies[lastIndex - i].GetComponent<Entity>().image;
         }
         
     }
@@ -78,14 +78,14 @@ public class InforMapManager : MonoBehaviour
         for (int i = 0; i < listImgItems.Length; i++)
             listImgItems[i].gameObject.SetActive(false);
 
-        int delt;
+        int countShow;
 
         if (detail.listItems.Count < 5)
-            delt = detail.listItems.Count;
+            countShow = detail.listItems.Count;
         else
-            delt = 5;
+            countShow = 5;
 
-        for (int i = 0; i < delt; i++)
+        for (int i = 0; i < countShow; i++)
         {
             listImgItems[i].gameObject.SetActive(true);
 
@@ -103,19 +103,19 @@ public class InforMapManager : MonoBehaviour
         }
 
         if(detail.isRandomItem)
-            listImgItems[delt - 1].sprite = imgRandomItem[detail.indexRandomItem];
+            listImgItems[countShow - 1].sprite = imgRandomItem[detail.indexRandomItem];
     }
 
     void DisplayListTextMission()
     {
         for (int i = 0; i < 3; i++)
         {
-            MissionInGame temp = detail.listMissionInGame[i];
-            Mission missionDetail = detail.listMission[temp.id];
+            MissionInGame missionInGame = detail.listMissionInGame[i];
+            Mission missionDetail = detail.listMission[missionInGame.id];
 
             //set text = id mission + giá trị mission + giá trị name 
-            if(temp.id !=1)
-                listTextMission[i].text = missionDetail.name1 + " " + temp.value + string.Empty + missionDetail.name2;
+            if(missionInGame.id !=1)
+                listTextMission[i].text = missionDetail.name1 + " " + missionInGame.value + string.Empty + missionDetail.name2;
             else
                 listTextMission[i].text = missionDetail.name1 + string.Empty + missionDetail.name2;
         }
@@ -142,8 +142,8 @@ public class InforMapManager : MonoBehaviour
 
     public void GetMaps() 
     {
-        string mystring = PlayerPrefs.GetString("ListMap");
-        if (!mystring.Equals(string.Empty))
+        string json = PlayerPrefs.GetString("ListMap");
+        if (!json.Equals(string.Empty))
         {
             listMap = JsonUtility.FromJson<ListMap>(PlayerPrefs.GetString("ListMap"));
         }

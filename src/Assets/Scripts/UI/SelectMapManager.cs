@@ -32,11 +32,11 @@ public class SelectMapManager : MonoBehaviour
         int end = (GamePlayManager.curPanelSelectMap + 1) * 15;
         for (int i = start; i < end; i++)
         {
-            Map temp = listMaps.listMaps[i];
+            Map map = listMaps.listMaps[i];
 
             int index = i - GamePlayManager.curPanelSelectMap * 15;
 
-            switch (temp.state)
+            switch (map.state)
             {
                 case 1:
                     maps[index].GetChild(0).gameObject.SetActive(true);
@@ -62,12 +62,12 @@ public class SelectMapManager : MonoBehaviour
                     Transform star = maps[index].GetChild(3).GetChild(1);
                     for (int j = 0; j < star.childCount; j++)
                         star.GetChild(j).gameObject.SetActive(false);
-                    for (int j = 0; j < temp.star; j++)
+                    for (int j = 0; j < map.star; j++)
                         star.GetChild(j).gameObject.SetActive(true);
                     break;
             }
-            if (temp.state == 3)
-                totalStar += temp.star;
+            if (map.state == 3)
+                totalStar += map.star;
         }
     }
 

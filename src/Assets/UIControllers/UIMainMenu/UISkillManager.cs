@@ -238,18 +238,18 @@ public class UISkillManager : MonoBehaviour {
         MainMenuManager.instance.SetUICoin ();
     }
 
-    void ShowEffectUpgradeIcon (GameObject pos) {
+    void ShowEffectUpgradeIcon (GameObject icon) {
         effectUpgradeIcon.SetActive (false);
         effectUpgradeIcon.SetActive (true);
-        Vector3 posIcon = pos.transform.position;
+        Vector3 posIcon = icon.transform.position;
         effectUpgradeIcon.transform.position = new Vector3 (posIcon.x, posIcon.y - 0.3f, 0f);
-        StartCoroutine (ShowImgIconUpgrade (pos));
+        StartCoroutine (ShowImgIconUpgrade (icon));
     }
 
-    IEnumerator ShowImgIconUpgrade (GameObject go) {
+    IEnumerator ShowImgIconUpgrade (GameObject icon) {
         yield return new WaitForSeconds (0.15f);
-        go.GetComponent<Image> ().sprite = curSpriteUpgrade;
-        go.SetActive (true);
+        icon.GetComponent<Image> ().sprite = curSpriteUpgrade;
+        icon.SetActive (true);
     }
 
     public void CloseAnim () {

@@ -151,8 +151,8 @@ public class SpiderMController : EnemySkeletonController
     public void StartBorningSpiderChild()
     {
         // MinMax Parameters is int = > Random INT is [min,max[
-        int ran = Random.Range(minSpiderChild, maxSpiderChild + 1);
-        StartCoroutine(BornEachSpiderChild(ran));
+        int quantity = Random.Range(minSpiderChild, maxSpiderChild + 1);
+        StartCoroutine(BornEachSpiderChild(quantity));
     }
     IEnumerator BornEachSpiderChild(int quantity)
     {

@@ -20,7 +20,7 @@ public class UISettingManager : MonoBehaviour
     [SerializeField]
     private Sprite starGold, starFail;
 
-    int count;
+    int closeAdsCount;
     void Start()
     {
         music.value = SoundManager.loudnessMusic;
@@ -112,8 +112,8 @@ public class UISettingManager : MonoBehaviour
 
     public void CloseAds()
     {
-        count++;
-        if(count % 3 == 0)
+        closeAdsCount++;
+        if(closeAdsCount % 3 == 0)
         {
             LoadingScene.instance.PopUp("Close Ads!");
         }

@@ -87,45 +87,45 @@ public class ItemsManager : MonoBehaviour
     #region Item load info
     public BaseItem CreateSword(Item item)
     {
-        var temp = new BaseItem();
-        temp.color = item.color;
-        temp.name = item.name;
-        temp.star = item.star;
-        temp.avatar = item.imageInventory.name;
-        temp.id = item.id;
-        temp.rateUpgradeReal = item.rateUpgradeReal;
-        temp.rateUpgradeFake = item.rateUpgradeFake;
-        temp.priceSellStar = item.priceSellStar;
-        temp.setItem = item.setItem;
-        temp.isNewItem = true;
-        temp.typeItem = (int)ConstManager.TypeItem.Sword;
-        temp.level = UnityEngine.Random.Range(1, 6);
+        var newItem = new BaseItem();
+        newItem.color = item.color;
+        newItem.name = item.name;
+        newItem.star = item.star;
+        newItem.avatar = item.imageInventory.name;
+        newItem.id = item.id;
+        newItem.rateUpgradeReal = item.rateUpgradeReal;
+        newItem.rateUpgradeFake = item.rateUpgradeFake;
+        newItem.priceSellStar = item.priceSellStar;
+        newItem.setItem = item.setItem;
+        newItem.isNewItem = true;
+        newItem.typeItem = (int)ConstManager.TypeItem.Sword;
+        newItem.level = UnityEngine.Random.Range(1, 6);
 
-        temp.damage = UnityEngine.Random.Range(dataSword[item.color].minValue, dataSword[item.color].maxValue) + dataSword[item.color].valueUpgrade * item.star +
-            (temp.level - 1) * dataSword[item.color].valueLevel;
-        temp.valueUpgrade = dataSword[item.color].valueUpgrade;
-        temp.valueLevel = dataSword[item.color].valueLevel;
+        newItem.damage = UnityEngine.Random.Range(dataSword[item.color].minValue, dataSword[item.color].maxValue) + dataSword[item.color].valueUpgrade * item.star +
+            (newItem.level - 1) * dataSword[item.color].valueLevel;
+        newItem.valueUpgrade = dataSword[item.color].valueUpgrade;
+        newItem.valueLevel = dataSword[item.color].valueLevel;
 
         var sum = 0;
-        var t = new int[ConstManager.ITEM_RATE_OPTION.Length];
+        var thresholds = new int[ConstManager.ITEM_RATE_OPTION.Length];
         for (int i = 0; i < ConstManager.ITEM_RATE_OPTION.Length; i++)
         {
             sum += ConstManager.ITEM_RATE_OPTION[i];
-            t[i] = sum;
+            thresholds[i] = sum;
         }
 
         var optionCount = 0;
 
-        var per = UnityEngine.Random.Range(1, sum + 1);
-        var s = 0;
+        var rateRandom = UnityEngine.Random.Range(1, sum + 1);
+        var prevRate = 0;
         for (int i = 0; i < ConstManager.ITEM_RATE_OPTION.Length; i++)
         {
-            if (per >= s && per <= t[i])
+            if (rateRandom >= prevRate && rateRandom <= thresholds[i])
             {
                 optionCount = i;
                 break;
             }
-            s = t[i];
+            prevRate = thresholds[i];
         }
 
         for (int i = 0; i < optionCount; i++)
@@ -145,34 +145,34 @@ public class ItemsManager : MonoBehaviour
             var option = dataSwordOption.optionConfigs[choose];
 
             //inc upgrade value
-            var valueOption = UnityEngine.Random.Range(option.minValue, option.maxValue + 1)+temp.star*option.valueUpgrade;
+            var valueOption = UnityEngine.Random.Range(option.minValue, option.maxValue + 1)+newItem.star*option.valueUpgrade;
             var newOption = new Option(option.name, option.unit, choose, valueOption,option.valueUpgrade);
 
-            temp.AddOption(newOption);
+            newItem.AddOption(newOption);
         }
-        return temp;
+        return newItem;
     }
 
     public BaseItem CreateSword(Item item, int level, int countOption)
     {
-        var temp = new BaseItem();
-        temp.color = item.color;
-        temp.name = item.name;
-        temp.star = item.star;
-        temp.avatar = item.imageInventory.name;
-        temp.id = item.id;
-        temp.rateUpgradeReal = item.rateUpgradeReal;
-        temp.rateUpgradeFake = item.rateUpgradeFake;
-        temp.priceSellStar = item.priceSellStar;
-        temp.setItem = item.setItem;
-        temp.isNewItem = true;
-        temp.typeItem = (int)ConstManager.TypeItem.Sword;
-        temp.level = level;
+        var newItem = new BaseItem();
+        newItem.color = item.color;
+        newItem.name = item.name;
+        newItem.star = item.star;
+        newItem.avatar = item.imageInventory.name;
+        newItem.id = item.id;
+        newItem.rateUpgradeReal = item.rateUpgradeReal;
+        newItem.rateUpgradeFake = item.rateUpgradeFake;
+        newItem.priceSellStar = item.priceSellStar;
+        newItem.setItem = item.setItem;
+        newItem.isNewItem = true;
+        newItem.typeItem = (int)ConstManager.TypeItem.Sword;
+        newItem.level = level;
 
-        temp.damage = UnityEngine.Random.Range(dataSword[item.color].minValue, dataSword[item.color].maxValue) + dataSword[item.color].valueUpgrade * item.star +
-            (temp.level - 1) * dataSword[item.color].valueLevel;
-        temp.valueUpgrade = dataSword[item.color].valueUpgrade;
-        temp.valueLevel = dataSword[item.color].valueLevel;
+        newItem.damage = UnityEngine.Random.Range(dataSword[item.color].minValue, dataSword[item.color].maxValue) + dataSword[item.color].valueUpgrade * item.star +
+            (newItem.level - 1) * dataSword[item.color].valueLevel;
+        newItem.valueUpgrade = dataSword[item.color].valueUpgrade;
+        newItem.valueLevel = dataSword[item.color].valueLevel;
 
 
         for (int i = 0; i < countOption; i++)
@@ -192,57 +192,57 @@ public class ItemsManager : MonoBehaviour
             var option = dataSwordOption.optionConfigs[choose];
 
             //inc upgrade value
-            var valueOption = UnityEngine.Random.Range(option.minValue, option.maxValue + 1) + temp.star * option.valueUpgrade;
+            var valueOption = UnityEngine.Random.Range(option.minValue, option.maxValue + 1) + newItem.star * option.valueUpgrade;
             var newOption = new Option(option.name, option.unit, choose, valueOption, option.valueUpgrade);
 
-            temp.AddOption(newOption);
+            newItem.AddOption(newOption);
         }
-        return temp;
+        return newItem;
     }
 
     public BaseItem CreateArmor(Item item)
     {
-        var temp = new BaseItem();
-        temp.color = item.color;
-        temp.name = item.name;
-        temp.star = item.star;
-        temp.avatar = item.imageInventory.name;
-        temp.id = item.id;
-        temp.rateUpgradeReal = item.rateUpgradeReal;
-        temp.rateUpgradeFake = item.rateUpgradeFake;
-        temp.priceSellStar = item.priceSellStar;
-        temp.setItem = item.setItem;
-        temp.isNewItem = true;
-        temp.typeItem = (int)ConstManager.TypeItem.Armor;
-        temp.level = UnityEngine.Random.Range(1, 6);
+        var newItem = new BaseItem();
+        newItem.color = item.color;
+        newItem.name = item.name;
+        newItem.star = item.star;
+        newItem.avatar = item.imageInventory.name;
+        newItem.id = item.id;
+        newItem.rateUpgradeReal = item.rateUpgradeReal;
+        newItem.rateUpgradeFake = item.rateUpgradeFake;
+        newItem.priceSellStar = item.priceSellStar;
+        newItem.setItem = item.setItem;
+        newItem.isNewItem = true;
+        newItem.typeItem = (int)ConstManager.TypeItem.Armor;
+        newItem.level = UnityEngine.Random.Range(1, 6);
 
 
 
-        temp.armor = UnityEngine.Random.Range(dataArmor[item.color].minValue, dataArmor[item.color].maxValue) + dataArmor[item.color].valueUpgrade * item.star +
-            (temp.level - 1) * dataArmor[item.color].valueLevel;
-        temp.valueUpgrade = dataArmor[item.color].valueUpgrade;
-        temp.valueLevel = dataArmor[item.color].valueLevel;
+        newItem.armor = UnityEngine.Random.Range(dataArmor[item.color].minValue, dataArmor[item.color].maxValue) + dataArmor[item.color].valueUpgrade * item.star +
+            (newItem.level - 1) * dataArmor[item.color].valueLevel;
+        newItem.valueUpgrade = dataArmor[item.color].valueUpgrade;
+        newItem.valueLevel = dataArmor[item.color].valueLevel;
 
         var sum = 0;
-        var t = new int[ConstManager.ITEM_RATE_OPTION.Length];
+        var thresholds = new int[ConstManager.ITEM_RATE_OPTION.Length];
         for (int i = 0; i < ConstManager.ITEM_RATE_OPTION.Length; i++)
         {
             sum += ConstManager.ITEM_RATE_OPTION[i];
-            t[i] = sum;
+            thresholds[i] = sum;
         }
 
         var optionCount = 0;
 
-        var per = UnityEngine.Random.Range(1, sum + 1);
-        var s = 0;
+        var rateRandom = UnityEngine.Random.Range(1, sum + 1);
+        var prevRate = 0;
         for (int i = 0; i < ConstManager.ITEM_RATE_OPTION.Length; i++)
         {
-            if (per >= s && per <= t[i])
+            if (rateRandom >= prevRate && rateRandom <= thresholds[i])
             {
                 optionCount = i;
                 break;
             }
-            s = t[i];
+            prevRate = thresholds[i];
         }
 
         for (int i = 0; i < optionCount; i++)
@@ -262,34 +262,34 @@ public class ItemsManager : MonoBehaviour
             var option = dataArmorOption.optionConfigs[choose];
 
             //inc upgrade value
-            var valueOption = UnityEngine.Random.Range(option.minValue, option.maxValue + 1) + temp.star * option.valueUpgrade;
+            var valueOption = UnityEngine.Random.Range(option.minValue, option.maxValue + 1) + newItem.star * option.valueUpgrade;
             var newOption = new Option(option.name, option.unit, choose, valueOption, option.valueUpgrade);
 
-            temp.AddOption(newOption);
+            newItem.AddOption(newOption);
         }
-        return temp;
+        return newItem;
     }
 
     public BaseItem CreateArmor(Item item, int level, int countOption)
     {
-        var temp = new BaseItem();
-        temp.color = item.color;
-        temp.name = item.name;
-        temp.star = item.star;
-        temp.avatar = item.imageInventory.name;
-        temp.id = item.id;
-        temp.rateUpgradeReal = item.rateUpgradeReal;
-        temp.rateUpgradeFake = item.rateUpgradeFake;
-        temp.priceSellStar = item.priceSellStar;
-        temp.setItem = item.setItem;
-        temp.isNewItem = true;
-        temp.typeItem = (int)ConstManager.TypeItem.Armor;
-        temp.level = level;
+        var newItem = new BaseItem();
+        newItem.color = item.color;
+        newItem.name = item.name;
+        newItem.star = item.star;
+        newItem.avatar = item.imageInventory.name;
+        newItem.id = item.id;
+        newItem.rateUpgradeReal = item.rateUpgradeReal;
+        newItem.rateUpgradeFake = item.rateUpgradeFake;
+        newItem.priceSellStar = item.priceSellStar;
+        newItem.setItem = item.setItem;
+        newItem.isNewItem = true;
+        newItem.typeItem = (int)ConstManager.TypeItem.Armor;
+        newItem.level = level;
 
-        temp.armor = UnityEngine.Random.Range(dataArmor[item.color].minValue, dataArmor[item.color].maxValue) + dataArmor[item.color].valueUpgrade * item.star +
-            (temp.level - 1) * dataArmor[item.color].valueLevel;
-        temp.valueUpgrade = dataArmor[item.color].valueUpgrade;
-        temp.valueLevel = dataArmor[item.color].valueLevel;
+        newItem.armor = UnityEngine.Random.Range(dataArmor[item.color].minValue, dataArmor[item.color].maxValue) + dataArmor[item.color].valueUpgrade * item.star +
+            (newItem.level - 1) * dataArmor[item.color].valueLevel;
+        newItem.valueUpgrade = dataArmor[item.color].valueUpgrade;
+        newItem.valueLevel = dataArmor[item.color].valueLevel;
         
         for (int i = 0; i < countOption; i++)
         {
@@ -308,57 +308,57 @@ public class ItemsManager : MonoBehaviour
             var option = dataArmorOption.optionConfigs[choose];
 
             //inc upgrade value
-            var valueOption = UnityEngine.Random.Range(option.minValue, option.maxValue + 1) + temp.star * option.valueUpgrade;
+            var valueOption = UnityEngine.Random.Range(option.minValue, option.maxValue + 1) + newItem.star * option.valueUpgrade;
             var newOption = new Option(option.name, option.unit, choose, valueOption, option.valueUpgrade);
 
-            temp.AddOption(newOption);
+            newItem.AddOption(newOption);
         }
-        return temp;
+        return newItem;
     }
 
     public BaseItem CreateRing(Item item)
     {
-        var temp = new BaseItem();
-        temp.name = item.name;
-        temp.color = item.color;
-        temp.star = item.star;
-        temp.avatar = item.imageInventory.name;
-        temp.id = item.id;
-        temp.rateUpgradeReal = item.rateUpgradeReal;
-        temp.rateUpgradeFake = item.rateUpgradeFake;
-        temp.priceSellStar = item.priceSellStar;
-        temp.setItem = item.setItem;
-        temp.isNewItem = true;
-        temp.typeItem = (int)ConstManager.TypeItem.Ring;
-        temp.level = UnityEngine.Random.Range(1, 6);
+        var newItem = new BaseItem();
+        newItem.name = item.name;
+        newItem.color = item.color;
+        newItem.star = item.star;
+        newItem.avatar = item.imageInventory.name;
+        newItem.id = item.id;
+        newItem.rateUpgradeReal = item.rateUpgradeReal;
+        newItem.rateUpgradeFake = item.rateUpgradeFake;
+        newItem.priceSellStar = item.priceSellStar;
+        newItem.setItem = item.setItem;
+        newItem.isNewItem = true;
+        newItem.typeItem = (int)ConstManager.TypeItem.Ring;
+        newItem.level = UnityEngine.Random.Range(1, 6);
 
-        temp.perRateCrit = UnityEngine.Random.Range(dataRing[item.color].minValue, dataRing[item.color].maxValue)+ dataRing[item.color].valueUpgrade * item.star + 
-            (temp.level - 1) * dataRing[item.color].valueLevel;
-        temp.valueUpgrade = dataRing[item.color].valueUpgrade;
-        temp.valueLevel = dataRing[item.color].valueLevel;
+        newItem.perRateCrit = UnityEngine.Random.Range(dataRing[item.color].minValue, dataRing[item.color].maxValue)+ dataRing[item.color].valueUpgrade * item.star + 
+            (newItem.level - 1) * dataRing[item.color].valueLevel;
+        newItem.valueUpgrade = dataRing[item.color].valueUpgrade;
+        newItem.valueLevel = dataRing[item.color].valueLevel;
 
 
         var sum = 0;
-        var t = new int[ConstManager.ITEM_RATE_OPTION.Length];
+        var thresholds = new int[ConstManager.ITEM_RATE_OPTION.Length];
         for (int i = 0; i < ConstManager.ITEM_RATE_OPTION.Length; i++)
         {
             sum += ConstManager.ITEM_RATE_OPTION[i];
-            t[i] = sum;
+            thresholds[i] = sum;
         }
 
 
         var optionCount = 0;
 
-        var per = UnityEngine.Random.Range(1, sum + 1);
-        var s = 0;
+        var rateRandom = UnityEngine.Random.Range(1, sum + 1);
+        var prevRate = 0;
         for (int i = 0; i < ConstManager.ITEM_RATE_OPTION.Length; i++)
         {
-            if (per >= s && per <= t[i])
+            if (rateRandom >= prevRate && rateRandom <= thresholds[i])
             {
                 optionCount = i;
                 break;
             }
-            s = t[i];
+            prevRate = thresholds[i];
         }
 
         for (int i = 0; i < optionCount; i++)
@@ -378,34 +378,34 @@ public class ItemsManager : MonoBehaviour
             var option = dataRingOption.optionConfigs[choose];
 
             //inc upgrade value
-            var valueOption = UnityEngine.Random.Range(option.minValue, option.maxValue + 1) + temp.star * option.valueUpgrade;
+            var valueOption = UnityEngine.Random.Range(option.minValue, option.maxValue + 1) + newItem.star * option.valueUpgrade;
             var newOption = new Option(option.name, option.unit, choose, valueOption, option.valueUpgrade);
 
-            temp.AddOption(newOption);
+            newItem.AddOption(newOption);
         }
-        return temp;
+        return newItem;
     }
 
     public BaseItem CreateRing(Item item, int level, int countOption)
     {
-        var temp = new BaseItem();
-        temp.name = item.name;
-        temp.color = item.color;
-        temp.star = item.star;
-        temp.avatar = item.imageInventory.name;
-        temp.id = item.id;
-        temp.rateUpgradeReal = item.rateUpgradeReal;
-        temp.rateUpgradeFake = item.rateUpgradeFake;
-        temp.priceSellStar = item.priceSellStar;
-        temp.setItem = item.setItem;
-        temp.isNewItem = true;
-        temp.typeItem = (int)ConstManager.TypeItem.Ring;
-        temp.level = level;
+        var newItem = new BaseItem();
+        newItem.name = item.name;
+        newItem.color = item.color;
+        newItem.star = item.star;
+        newItem.avatar = item.imageInventory.name;
+        newItem.id = item.id;
+        newItem.rateUpgradeReal = item.rateUpgradeReal;
+        newItem.rateUpgradeFake = item.rateUpgradeFake;
+        newItem.priceSellStar = item.priceSellStar;
+        newItem.setItem = item.setItem;
+        newItem.isNewItem = true;
+        newItem.typeItem = (int)ConstManager.TypeItem.Ring;
+        newItem.level = level;
 
-        temp.perRateCrit = UnityEngine.Random.Range(dataRing[item.color].minValue, dataRing[item.color].maxValue) + dataRing[item.color].valueUpgrade * item.star +
-            (temp.level - 1) * dataRing[item.color].valueLevel;
-        temp.valueUpgrade = dataRing[item.color].valueUpgrade;
-        temp.valueLevel = dataRing[item.color].valueLevel;
+        newItem.perRateCrit = UnityEngine.Random.Range(dataRing[item.color].minValue, dataRing[item.color].maxValue) + dataRing[item.color].valueUpgrade * item.star +
+            (newItem.level - 1) * dataRing[item.color].valueLevel;
+        newItem.valueUpgrade = dataRing[item.color].valueUpgrade;
+        newItem.valueLevel = dataRing[item.color].valueLevel;
 
         for (int i = 0; i < countOption; i++)
         {
@@ -424,56 +424,56 @@ public class ItemsManager : MonoBehaviour
             var option = dataRingOption.optionConfigs[choose];
 
             //inc upgrade value
-            var valueOption = UnityEngine.Random.Range(option.minValue, option.maxValue + 1) + temp.star * option.valueUpgrade;
+            var valueOption = UnityEngine.Random.Range(option.minValue, option.maxValue + 1) + newItem.star * option.valueUpgrade;
             var newOption = new Option(option.name, option.unit, choose, valueOption, option.valueUpgrade);
 
-            temp.AddOption(newOption);
+            newItem.AddOption(newOption);
         }
-        return temp;
+        return newItem;
     }
 
     public BaseItem CreatePendant(Item item)
     {
-        var temp = new BaseItem();
-        temp.color = item.color;
-        temp.name = item.name;
-        temp.star = item.star;
-        temp.avatar = item.imageInventory.name;
-        temp.id = item.id;
-        temp.rateUpgradeReal = item.rateUpgradeReal;
-        temp.rateUpgradeFake = item.rateUpgradeFake;
-        temp.priceSellStar = item.priceSellStar;
-        temp.setItem = item.setItem;
-        temp.isNewItem = true;
-        temp.typeItem = (int)ConstManager.TypeItem.Pendant;
-        temp.level = UnityEngine.Random.Range(1, 6);
+        var newItem = new BaseItem();
+        newItem.color = item.color;
+        newItem.name = item.name;
+        newItem.star = item.star;
+        newItem.avatar = item.imageInventory.name;
+        newItem.id = item.id;
+        newItem.rateUpgradeReal = item.rateUpgradeReal;
+        newItem.rateUpgradeFake = item.rateUpgradeFake;
+        newItem.priceSellStar = item.priceSellStar;
+        newItem.setItem = item.setItem;
+        newItem.isNewItem = true;
+        newItem.typeItem = (int)ConstManager.TypeItem.Pendant;
+        newItem.level = UnityEngine.Random.Range(1, 6);
 
 
-        temp.perIncHealth = UnityEngine.Random.Range(dataPendant[item.color].minValue, dataPendant[item.color].maxValue) +
-            dataPendant[item.color].valueUpgrade * item.star + (temp.level-1)*dataPendant[item.color].valueLevel;
-        temp.valueUpgrade = dataPendant[item.color].valueUpgrade;
-        temp.valueLevel = dataPendant[item.color].valueLevel;
+        newItem.perIncHealth = UnityEngine.Random.Range(dataPendant[item.color].minValue, dataPendant[item.color].maxValue) +
+            dataPendant[item.color].valueUpgrade * item.star + (newItem.level-1)*dataPendant[item.color].valueLevel;
+        newItem.valueUpgrade = dataPendant[item.color].valueUpgrade;
+        newItem.valueLevel = dataPendant[item.color].valueLevel;
 
         var sum = 0;
-        var t = new int[ConstManager.ITEM_RATE_OPTION.Length];
+        var thresholds = new int[ConstManager.ITEM_RATE_OPTION.Length];
         for (int i = 0; i < ConstManager.ITEM_RATE_OPTION.Length; i++)
         {
             sum += ConstManager.ITEM_RATE_OPTION[i];
-            t[i] = sum;
+            thresholds[i] = sum;
         }
 
         var optionCount = 0;
 
-        var per = UnityEngine.Random.Range(1, sum + 1);
-        var s = 0;
+        var rateRandom = UnityEngine.Random.Range(1, sum + 1);
+        var prevRate = 0;
         for (int i = 0; i < ConstManager.ITEM_RATE_OPTION.Length; i++)
         {
-            if (per >= s && per <= t[i])
+            if (rateRandom >= prevRate && rateRandom <= thresholds[i])
             {
                 optionCount = i;
                 break;
             }
-            s = t[i];
+            prevRate = thresholds[i];
         }
 
         for (int i = 0; i < optionCount; i++)
@@ -493,34 +493,34 @@ public class ItemsManager : MonoBehaviour
             var option = dataPendantOption.optionConfigs[choose];
 
             //inc upgrade value
-            var valueOption = UnityEngine.Random.Range(option.minValue, option.maxValue + 1) + temp.star * option.valueUpgrade;
+            var valueOption = UnityEngine.Random.Range(option.minValue, option.maxValue + 1) + newItem.star * option.valueUpgrade;
             var newOption = new Option(option.name, option.unit, choose, valueOption, option.valueUpgrade);
 
-            temp.AddOption(newOption);
+            newItem.AddOption(newOption);
         }
-        return temp;
+        return newItem;
     }
 
     public BaseItem CreatePendant(Item item, int level, int countOption)
     {
-        var temp = new BaseItem();
-        temp.color = item.color;
-        temp.name = item.name;
-        temp.star = item.star;
-        temp.avatar = item.imageInventory.name;
-        temp.id = item.id;
-        temp.rateUpgradeReal = item.rateUpgradeReal;
-        temp.rateUpgradeFake = item.rateUpgradeFake;
-        temp.priceSellStar = item.priceSellStar;
-        temp.setItem = item.setItem;
-        temp.isNewItem = true;
-        temp.typeItem = (int)ConstManager.TypeItem.Pendant;
-        temp.level = level;
+        var newItem = new BaseItem();
+        newItem.color = item.color;
+        newItem.name = item.name;
+        newItem.star = item.star;
+        newItem.avatar = item.imageInventory.name;
+        newItem.id = item.id;
+        newItem.rateUpgradeReal = item.rateUpgradeReal;
+        newItem.rateUpgradeFake = item.rateUpgradeFake;
+        newItem.priceSellStar = item.priceSellStar;
+        newItem.setItem = item.setItem;
+        newItem.isNewItem = true;
+        newItem.typeItem = (int)ConstManager.TypeItem.Pendant;
+        newItem.level = level;
 
-        temp.perIncHealth = UnityEngine.Random.Range(dataPendant[item.color].minValue, dataPendant[item.color].maxValue) +
-            dataPendant[item.color].valueUpgrade * item.star + (temp.level - 1) * dataPendant[item.color].valueLevel;
-        temp.valueUpgrade = dataPendant[item.color].valueUpgrade;
-        temp.valueLevel = dataPendant[item.color].valueLevel;
+        newItem.perIncHealth = UnityEngine.Random.Range(dataPendant[item.color].minValue, dataPendant[item.color].maxValue) +
+            dataPendant[item.color].valueUpgrade * item.star + (newItem.level - 1) * dataPendant[item.color].valueLevel;
+        newItem.valueUpgrade = dataPendant[item.color].valueUpgrade;
+        newItem.valueLevel = dataPendant[item.color].valueLevel;
 
         for (int i = 0; i < countOption; i++)
         {
@@ -539,35 +539,35 @@ public class ItemsManager : MonoBehaviour
             var option = dataPendantOption.optionConfigs[choose];
 
             //inc upgrade value
-            var valueOption = UnityEngine.Random.Range(option.minValue, option.maxValue + 1) + temp.star * option.valueUpgrade;
+            var valueOption = UnityEngine.Random.Range(option.minValue, option.maxValue + 1) + newItem.star * option.valueUpgrade;
             var newOption = new Option(option.name, option.unit, choose, valueOption, option.valueUpgrade);
 
-            temp.AddOption(newOption);
+            newItem.AddOption(newOption);
         }
-        return temp;
+        return newItem;
     }
 
     public BaseItem CreateSwordDefault(Item item)
     {
-        var temp = new BaseItem();
-        temp.color = item.color;
-        temp.name = item.name;
-        temp.star = item.star;
-        temp.avatar = item.imageInventory.name;
-        temp.id = item.id;
-        temp.isSelect = true;
-        temp.rateUpgradeReal = item.rateUpgradeReal;
-        temp.rateUpgradeFake = item.rateUpgradeFake;
-        temp.priceSellStar = item.priceSellStar;
-        temp.setItem = item.setItem;
-        temp.typeItem = (int)ConstManager.TypeItem.Sword;
-        temp.level = 1;
+        var newItem = new BaseItem();
+        newItem.color = item.color;
+        newItem.name = item.name;
+        newItem.star = item.star;
+        newItem.avatar = item.imageInventory.name;
+        newItem.id = item.id;
+        newItem.isSelect = true;
+        newItem.rateUpgradeReal = item.rateUpgradeReal;
+        newItem.rateUpgradeFake = item.rateUpgradeFake;
+        newItem.priceSellStar = item.priceSellStar;
+        newItem.setItem = item.setItem;
+        newItem.typeItem = (int)ConstManager.TypeItem.Sword;
+        newItem.level = 1;
 
-        temp.damage = dataSword[item.color].minValue;
-        temp.valueUpgrade = dataSword[item.color].valueUpgrade;
-        temp.valueLevel = dataSword[item.color].valueLevel;
+        newItem.damage = dataSword[item.color].minValue;
+        newItem.valueUpgrade = dataSword[item.color].valueUpgrade;
+        newItem.valueLevel = dataSword[item.color].valueLevel;
 
-        return temp;
+        return newItem;
     }
 
     public void SaveSwords()
@@ -907,58 +907,58 @@ public class ItemsManager : MonoBehaviour
     #region Sort Item
     static int SortSword(BaseItem item1, BaseItem item2)
     {
-        var gValue = item2.damage.CompareTo(item1.damage);
-        if (gValue == 0)
+        var result = item2.damage.CompareTo(item1.damage);
+        if (result == 0)
         {
-            gValue = item2.star.CompareTo(item1.star);
-            if (gValue == 0)
+            result = item2.star.CompareTo(item1.star);
+            if (result == 0)
             {
                 return item2.level.CompareTo(item1.level);
             }
         }
-        return gValue;
+        return result;
     }
 
     static int SortArmor(BaseItem item1, BaseItem item2)
     {
-        var gValue = item2.armor.CompareTo(item1.armor);
-        if (gValue == 0)
+        var result = item2.armor.CompareTo(item1.armor);
+        if (result == 0)
         {
-            gValue = item2.star.CompareTo(item1.star);
-            if (gValue == 0)
+            result = item2.star.CompareTo(item1.star);
+            if (result == 0)
             {
                 return item2.level.CompareTo(item1.level);
             }
         }
-        return gValue;
+        return result;
     }
 
     static int SortRing(BaseItem item1, BaseItem item2)
     {
-        var gValue = item2.perRateCrit.CompareTo(item1.perRateCrit);
-        if (gValue == 0)
+        var result = item2.perRateCrit.CompareTo(item1.perRateCrit);
+        if (result == 0)
         {
-            gValue = item2.star.CompareTo(item1.star);
-            if (gValue == 0)
+            result = item2.star.CompareTo(item1.star);
+            if (result == 0)
             {
                 return item2.level.CompareTo(item1.level);
             }
         }
-        return gValue;
+        return result;
     }
 
     static int SortPendant(BaseItem item1, BaseItem item2)
     {
-        var gValue = item2.perIncHealth.CompareTo(item1.perIncHealth);
-        if (gValue == 0)
+        var result = item2.perIncHealth.CompareTo(item1.perIncHealth);
+        if (result == 0)
         {
-            gValue = item2.star.CompareTo(item1.star);
-            if (gValue == 0)
+            result = item2.star.CompareTo(item1.star);
+            if (result == 0)
             {
                 return item2.level.CompareTo(item1.level);
             }
         }
-        return gValue;
+        return result;
     }
     #endregion
 }

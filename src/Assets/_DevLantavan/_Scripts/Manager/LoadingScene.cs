@@ -58,8 +58,8 @@ public class LoadingScene : MonoBehaviour
         loadingScene.SetActive(true);
         //Set progress bar fill amount to 0
         progressBar.fillAmount = 0;
-        var ran = Random.Range(0, ConstManager.TIPS.Length);
-        tip.text = "TIP: " + ConstManager.TIPS[ran];
+        var tipIndex = Random.Range(0, ConstManager.TIPS.Length);
+        tip.text = "TIP: " + ConstManager.TIPS[tipIndex];
         // Wait for 0.1 second 
         yield return new WaitForSeconds(.1f);
         progressBar.fillAmount = 0.1f;

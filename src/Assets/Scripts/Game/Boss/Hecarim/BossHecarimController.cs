@@ -309,7 +309,7 @@ public class BossHecarimController : PoolObject
         RandomTimeBorn();
     }
 
-    IEnumerator BornEachHecarimChild(int quantity, float timeBorn)
+    IEnumerator BornEachHecarimChild(int quantity, float timeBornEachChild)
     {
         int cur = 0;
         while(cur < quantity)
@@ -327,7 +327,7 @@ public class BossHecarimController : PoolObject
             entity.isBorn = true;
             child.SetActive(true);
             GamePlayManager.instance.listCurEnemies.Add(child);
-            yield return new WaitForSeconds(timeBorn);
+            yield return new WaitForSeconds(timeBornEachChild);
         }
     }
 
