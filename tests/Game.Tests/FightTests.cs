@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 16-23 (scene GamePlay), the win and loss rules, the damage path of issue 3 and the Buffalo of issue 7.
+// The fight (scene GamePlay): moves, attacks, skills, enemies and bosses, the win and loss rules, the damage path and the Buffalo.
 // The clips are blank: their events are `call`s and their hit boxes `active` switches, as in the start.
 public class FightTests : GameTest
 {
@@ -451,7 +451,7 @@ public class FightTests : GameTest
         Assert.Equal(items + 1, PlayerProfile.GetCountAllItem());
     }
 
-    // issue 3: the player's attack hit box reaches an enemy, which takes the PlayerDamage through its manager
+    // the player's attack hit box reaches an enemy, which takes the PlayerDamage through its manager
     [Fact]
     public void AttackHitBoxHurtsAnEnemyByPlayerDamageAndSkillsKnockItUp()
     {
@@ -484,7 +484,7 @@ public class FightTests : GameTest
         NoExceptions();
     }
 
-    // issue 7: the Buffalo's boss wave, its dash and stones, its death
+    // the Buffalo's boss wave, its dash and stones, its death
     [Fact]
     public void BuffaloDashesThrowsStonesAndItsDeathWins()
     {

@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 3-6, 14 and 15 (scene MainMenu) and the rules they rest on.
+// The main menu (scene MainMenu): header, skills, inventory, craft, map select, tutorial, and the rules they rest on.
 public class MenuTests : GameTest
 {
     MainMenuManager menu;

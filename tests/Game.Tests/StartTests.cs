@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 and 2 (scene Start) and the saves and timing they rest on.
+// The first and later starts (scene Start) and the saves and timing they rest on.
 public class StartTests : GameTest
 {
     static string Scene => SceneManager.GetActiveScene().name;
